@@ -1,0 +1,183 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Animals
+{
+    /// <summary>
+    /// Teleports squad members that wander farther than maxDistance back to a random ground point
+    /// within radiusOfTP of the player, every intervalToCheckForTP seconds.
+    /// </summary>
+    public class SquadLeader : MonoBehaviour
+    {
+        private bool isCheckTime = false;
+        public Player player;
+
+        [Header("Optional additional squads")]
+        public List<SquadLeader> OtherLeaders;
+
+        public List<SquadMember> squadMembers = new List<SquadMember>();
+
+        public float intervalToCheckForTP = 1f;
+        public float maxDistance = 50f;
+        public float radiusOfTP = 20f;
+
+
+        // Use this for initialization
+        void Start()
+        {
+            player = GetComponent<Player>();
+            isCheckTime = true;
+            if (player)
+            {
+                StartCoroutine(cr_CheckMembersDistance());
+            }
+        }
+
+        /// <summary>
+        /// isCheckTime keeps a single distance check running at a time.
+        /// </summary>
+        void Update()
+        {
+            if (isCheckTime)
+            {
+                StartCoroutine(cr_CheckMembersDistance());
+            }
+        }
+
+        void OnDestroy()
+        {
+            StopCoroutine(cr_CheckMembersDistance());
+        }
+
+        public virtual void addMemberToSquad(NPC npc)
+        {
+            SquadMember vSqMem;
+            if (npc.GetComponent<SquadMember>() == null)
+            {
+                vSqMem = npc.gameObject.AddComponent<SquadMember>();
+            }
+            else
+            {
+                vSqMem = npc.GetComponent<SquadMember>();
+            }
+
+            npc.squadMember = vSqMem;
+            vSqMem.squadLeader = this;
+            squadMembers.Add(vSqMem);
+        }
+
+        public void delMemberFromSquad(NPC npc)
+        {
+            SquadMember vSqMem = npc.GetComponent<SquadMember>();
+            if (vSqMem)
+            {
+                if (squadMembers.Contains(vSqMem))
+                {
+                    vSqMem.squadLeader = null;
+                    npc.squadMember = null;
+
+                    squadMembers.Remove(vSqMem);
+                }
+            }
+        }
+
+        public bool isSquadContainsNPC(NPC npc)
+        {
+            if (npc)
+            {
+                SquadMember vNpc = npc.GetComponent<SquadMember>();
+
+                bool othersContains = false;
+                foreach (var vOtherPlayer in OtherLeaders.Where(f=>f!=null))
+                {
+                    othersContains = vNpc != null && vOtherPlayer.squadMembers.Contains(vNpc);
+                    if (othersContains)
+                        break;
+                }
+
+                return ((vNpc != null && squadMembers.Contains(vNpc)) || othersContains);
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Casts down from 100 units above a random point inside the radius onto the ground layer;
+        /// a hit at exactly the origin counts as a miss, and the loop repeats until some ray hits,
+        /// so without any ground below, this never returns.
+        /// </summary>
+        public Vector3 findRandomPositionNearThePlayer()
+        {
+            Vector3 vTargetPos = Vector3.zero;
+
+            SquadLeader vPlayer = player.GetComponent<SquadLeader>();
+            if (vPlayer)
+            {
+                RaycastHit vHit = new RaycastHit();
+                while (vHit.point == Vector3.zero)
+                {
+                    Vector3 vTeleportPos = player.transform.position + (UnityEngine.Random.insideUnitSphere * radiusOfTP) + Vector3.up * 100f;
+                    Ray vRay = new Ray(vTeleportPos, Vector3.down);
+                    Physics.Raycast(vRay, out vHit, 1000f, MainController.instance.GetController<PullController>().groundLayer);
+
+                    if (vHit.point != Vector3.zero)
+                    {
+                        return vHit.point;
+                    }
+                }
+            }
+
+            return vTargetPos;
+        }
+
+        public IEnumerator cr_CheckMembersDistance()
+        {
+            isCheckTime = false;
+
+            // If maxDistance is not greater than radiusOfTP, a member could be placed still out of
+            // range, so teleporting is skipped.
+            if (maxDistance > radiusOfTP)
+            {
+                if (player)
+                {
+                    var vFilteredMembers = squadMembers.Where(f => f != null);
+                    foreach (var squadMember in vFilteredMembers)
+                    {
+                        float distance = Vector3.Distance(player.transform.position, squadMember.transform.position);
+                        if (distance > maxDistance)
+                        {
+
+                            Vector3 vTargetPos = findRandomPositionNearThePlayer();
+
+                            SquadLeader vPlayer = player.GetComponent<SquadLeader>();
+                            NPC vMemberNPC = squadMember.GetComponent<NPC>();
+                            if (vPlayer && vMemberNPC)
+                            {
+                                // Only members of this leader or of OtherLeaders are moved, and a
+                                // zero position means no ground was found.
+                                if (vPlayer.isSquadContainsNPC(vMemberNPC) && vTargetPos != Vector3.zero)
+                                {
+
+                                    squadMember.transform.position = vTargetPos;
+
+                                    // The old behaviour object is destroyed so the NPC picks a
+                                    // fresh target from its new spot.
+                                    Destroy(vMemberNPC.currentBehaivor.gameObject);
+                                    vMemberNPC.currentBehaivor = null;
+                                    vMemberNPC.FindNextPoint();
+                                    vMemberNPC.ResetAnimation();
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+
+            yield return new WaitForSeconds(intervalToCheckForTP);
+            isCheckTime = true;
+        }
+    }
+}
