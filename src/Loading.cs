@@ -5,8 +5,8 @@ using System.Collections.Generic;
 using UnityEngine.Analytics;
 
 /// <summary>
-/// Shows Back and logs the selection to Unity Analytics; cr_LoadLevel is the separate coroutine
-/// that loads a scene and fills Progress.
+/// Shows Back, logs the selection to Unity Analytics and starts cr_LoadLevel, which loads the
+/// scene and fills Progress.
 /// </summary>
 public class Loading : MonoBehaviour {
 
@@ -49,6 +49,8 @@ public class Loading : MonoBehaviour {
             { "mode", data.currentPlayMode.ToString() },
             { "mission", data.currentMission.ToString() }
           });
+
+        Instance.StartCoroutine(Instance.cr_LoadLevel(LevelName));
     }
 
     IEnumerator cr_LoadLevel(string LevelName)

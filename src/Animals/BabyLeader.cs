@@ -45,7 +45,7 @@ namespace Animals
                     var vGUIStats = vGUIController.FindScreen<ScreenStats>() as ScreenStats;
                     if (vGUIStats != null)
                     {
-                        vGUIStats.ChangeFamilySize(currentMembersCount, names);
+                        vGUIStats.ChangeChildsSize(currentMembersCount, names);
                     }
                 }
                 // An empty PrefsName turns off saving and loading.

@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using EasyRoads3Dv3;
 
 namespace Animals
 {

@@ -171,11 +171,7 @@ namespace Animals
                 GetComponent<PunchTarget>().isPunched = false;
             }
             RaycastHit hit = new RaycastHit();
-            // The fourth argument is passed as maxDistance, so the layer mask value becomes the
-            // ray length and raycastLength is not used.
-            isGroundResult = Physics.Raycast(transform.position,
-                Vector3.down,
-                out hit, (int)groundLayer);
+            isGroundResult = Physics.Raycast(transform.position, Vector3.down, out hit, raycastLength, groundLayer);
             // Grounded is judged from a non-zero hit point, so a hit exactly at world origin reads
             // as not grounded.
             return hit.point != Vector3.zero;

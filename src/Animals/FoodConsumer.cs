@@ -184,7 +184,7 @@ namespace Animals
                     thirst.currentValue += rd.amount;
                 }
             }
-            if (MainController.instance.GetController<DataController>().currentPlayMode == DataController.PlayMode.missionMode)
+            if (MainController.instance.GetController<DataController>().currentPlayMode == DataController.mode.MISSION)
             {
                 Task t = MainController.instance
                     .GetController<MissionController>().currentMission.currentTask;

@@ -26,7 +26,7 @@ namespace Animals
                 DataController dc = MainController.instance.GetController<DataController>();
                 Task t = MainController.instance
                     .GetController<MissionController>().currentMission.currentTask;
-                if (dc != null && dc.currentPlayMode == DataController.PlayMode.missionMode
+                if (dc != null && dc.currentPlayMode == DataController.mode.MISSION
                     && t != null && t as TaskPickUpItem && (t as TaskPickUpItem).itemType == currentType)
                 {
                     TaskPickUpItem tpui = t as TaskPickUpItem;
@@ -44,9 +44,9 @@ namespace Animals
                     }
                 }
 
-                // This needs an NPC component on the same object to choose the sound.
+                // The sound is chosen by the animal of the player that picks the item up.
                 MainController.instance.GetController<SoundController>()
-                    .PlayMonoSoundForNPC(GetComponent<NPC>().type, SoundController.npsSoundType.dying, false);
+                    .PlayMonoSoundForNPC(collision.gameObject.GetComponent<Player>().animalType, SoundController.npsSoundType.dying, false);
 
                 if (currentType == ItemType.COIN)
                 {

@@ -86,7 +86,7 @@ namespace Animals
         {
             int countMobs = 0;
 
-            if (SetObjActiveOnLevel.instance != null && PlayerData.GameRegime == DataController.mode.MISSION && PlayerData.missionLevel == 27)
+            if (SetObjActiveOnLevel.instance != null && PlayerData.GameRegime == GameRegime.Story && PlayerData.missionLevel == 27)
             {
                 limits[0].amount = 40;
             }
@@ -176,10 +176,8 @@ namespace Animals
 
                 if (hitGround.point != Vector3.zero)
                 {
-                    // The unfiltered ray must hit some collider here, or its collider is null. The
-                    // layer index is compared against the mask's bit value, so the two match only
-                    // when they are numerically equal.
-                    if (!playerhit.collider.gameObject.layer.Equals(waterLayer.value))
+                    // The unfiltered ray must hit some collider here, or its collider is null.
+                    if ((waterLayer.value & (1 << playerhit.collider.gameObject.layer)) == 0)
                     {
                         // Outside every biome the animal spawns directly, and only this path adds
                         // it to squadLeader.
@@ -281,7 +279,7 @@ namespace Animals
                     tmpNPCs.Add(item);
                     if (Vector3.Distance(player.transform.position, item.position) > radiusOfSpawn)
                     {
-
+                        DespawnAnimal(item);
                         Destroy(item.gameObject);
                     }
 

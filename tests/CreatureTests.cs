@@ -1,0 +1,296 @@
+using System.Linq;
+using Animals;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The player animal, eating, stats, fights, family, the squad, the wildlife pool and sounds
+/// (J3–J13, J16).
+/// </summary>
+public class CreatureTests
+{
+    static GameObject Boar()
+    {
+        return GameObject.Find("Boar");
+    }
+
+    [Fact]
+    public void PlayerWalksWithTheAxisAndJumpsUpAndDown()
+    {
+        Player player = Play.Level();
+        Vector3 start = player.transform.position;
+        Input.SetAxis("Vertical", 1);
+        Engine.Run(0.5f);
+        Assert.Equal(start.z + 2.5f, player.transform.position.z, 1);
+        Assert.True(player.animator.GetBool("isWalking"));
+        Input.SetAxis("Vertical", 0);
+        Engine.Step();
+        Assert.False(player.animator.GetBool("isWalking"));
+
+        Input.PressButton("Jump");
+        Engine.Run(0.5f);
+        Assert.True(player.isJumping);
+        Assert.True(player.transform.position.y > start.y + 1);
+        Engine.Run(0.6f);
+        Assert.False(player.isJumping);
+        Assert.Equal(start.y, player.transform.position.y, 1);
+    }
+
+    [Fact]
+    public void EatButtonShowsNearFoodAndRestores()
+    {
+        Player player = Play.Level();
+        Hunger hunger = player.GetComponent<Hunger>();
+        Thirst thirst = player.GetComponent<Thirst>();
+        Assert.False(Play.Shown("Eat"));
+        hunger.currentValue = 50;
+        thirst.currentValue = 50;
+        player.transform.position = new Vector3(1.5f, 0.5f, 0);
+        Engine.Run(0.2f);
+        Play.Click("Eat");
+        Assert.Equal(70, hunger.currentValue);
+        Assert.Null(GameObject.Find("Carrot"));
+
+        player.transform.position = new Vector3(-30, 0.5f, -30);
+        Engine.Run(0.2f);
+        Play.Click("Drink");
+        Play.Click("Drink");
+        Assert.Equal(100, thirst.currentValue);
+        Assert.NotNull(GameObject.Find("Lake"));
+    }
+
+    [Fact]
+    public void FoodFilterHidesOtherFood()
+    {
+        Player player = Play.Level();
+        FoodConsumer consumer = player.GetComponent<FoodConsumer>();
+        consumer.foodFilter.Add(Play.Find<Food>("Lake"));
+        player.transform.position = new Vector3(1.5f, 0.5f, 0);
+        Engine.Run(0.2f);
+        Assert.False(Play.Shown("Eat"));
+    }
+
+    [Fact]
+    public void HungerAtZeroLosesTheGame()
+    {
+        Player player = Play.Level();
+        player.GetComponent<Hunger>().currentValue = 1;
+        Engine.Run(2.5f);
+
+        Assert.True(Play.Shown("ScreenLose"));
+        Assert.Contains(Engine.log, l => l.Contains("LoseSurvivleHunger"));
+    }
+
+    [Fact]
+    public void AttackHitsOnlyInsideTheZoneWithCooldownAndAKillPays()
+    {
+        Player player = Play.Level();
+        GameObject boar = Boar();
+        DmgTaker boarHP = boar.GetComponent<DmgTaker>();
+        boar.transform.position = player.transform.position + new Vector3(0, 0, 1.5f);
+        Engine.Step(2);
+        Play.Click("Attack");
+        Assert.Equal(20, boarHP.currentHP);
+        Assert.True(Play.Controller<GUIController>().attackCD.cdImage.fillAmount > 0.9f);
+        Play.Click("Attack");
+        Assert.Equal(20, boarHP.currentHP);
+
+        Engine.Run(1.1f);
+        boar.transform.position = player.transform.position + new Vector3(0, 0, -3);
+        Engine.Step();
+        Play.Click("Attack");
+        Assert.Equal(20, boarHP.currentHP);
+
+        boar.transform.position = player.transform.position + new Vector3(0, 0, 1.5f);
+        Engine.Step(2);
+        Play.Click("Attack");
+        Assert.Null(GameObject.Find("Boar"));
+        Assert.NotNull(GameObject.Find("Meat(Clone)"));
+        Assert.Equal(1, player.GetComponent<Experience>().currentLvl);
+    }
+
+    [Fact]
+    public void NeutralFleesAndEnemyFightsBack()
+    {
+        Player player = Play.Level();
+        DmgDealer dealer = player.GetComponent<DmgDealer>();
+        NPC deer = Play.Find<NPC>("WildDeer");
+        deer.GetComponent<DmgTaker>().TakeDMG(1, dealer);
+        Assert.Equal(NPC.behaviorType.runAway, deer.currentBehaivorType);
+        float before = Vector3.Distance(deer.transform.position, player.transform.position);
+        Engine.Run(1);
+        Assert.True(Vector3.Distance(deer.transform.position, player.transform.position) > before + 1);
+
+        GameObject boar = Boar();
+        boar.GetComponent<DmgTaker>().TakeDMG(1, dealer);
+        Engine.Run(5);
+        Assert.True(player.GetComponent<DmgTaker>().currentHP < 100);
+    }
+
+    [Fact]
+    public void PlayersDeathLosesTheGame()
+    {
+        Player player = Play.Level();
+        player.GetComponent<DmgTaker>().TakeDMG(1000, Boar().GetComponent<DmgDealer>());
+        Engine.Step();
+
+        Assert.True(Play.Shown("ScreenLose"));
+        Assert.Contains(Engine.log, l => l.Contains("LoseSurvivleHP"));
+    }
+
+    [Fact]
+    public void ExperienceRollsOverIntoALevelThatIsSaved()
+    {
+        Player player = Play.Level();
+        Experience experience = player.GetComponent<Experience>();
+        experience.currentExp = 40;
+
+        Assert.Equal(1, experience.currentLvl);
+        Assert.Equal(10, experience.currentExp);
+        Assert.Equal("2", Play.Find<UnityEngine.UI.Text>("Level").text);
+        Assert.Equal(1, PlayerPrefs.GetInt("lvl_Wolf"));
+    }
+
+    [Fact]
+    public void UpgradeTakesGoldAndRaisesTheMax()
+    {
+        Player player = Play.Level();
+        DmgTaker hp = player.GetComponent<DmgTaker>();
+        Play.Click("Stats");
+        Play.Click("UpgradeHP");
+        Assert.Equal(100, hp.maxHP);
+        Assert.Contains("Not enought money!", Engine.log);
+
+        Play.Controller<GoldController>().gold = 15;
+        Play.Click("UpgradeHP");
+        Assert.Equal(120, hp.maxHP);
+        Assert.Equal(5, Play.Controller<GoldController>().gold);
+        Assert.Equal("20", Play.Find<UnityEngine.UI.Text>("HPCost").text);
+        hp.ClearStat();
+        Assert.Equal(100, hp.maxHP);
+        Assert.Equal(0, PlayerPrefs.GetInt("hp_Wolf"));
+    }
+
+    [Fact]
+    public void RecruitingFollowsTheLevelLimitAndIsRestored()
+    {
+        Player player = Play.Level();
+        NPC deer = Play.Find<NPC>("WildDeer");
+        GameObject other = Object.Instantiate(deer.gameObject, new Vector3(50, 0.5f, 50), Quaternion.identity);
+        player.transform.position = deer.transform.position + new Vector3(1, 0, 0);
+        Engine.Run(0.2f);
+        Play.Click("AddToHerd");
+        Assert.Equal("Ash", deer.GetComponent<FamilyMember>().label);
+        Assert.True(Play.Shown("Member0"));
+
+        other.transform.position = player.transform.position + new Vector3(0, 0, 1);
+        Engine.Run(0.2f);
+        Assert.False(Play.Shown("AddToHerd"));
+
+        Engine.LoadScene("HILLS");
+        Engine.Step(2);
+        Assert.Equal(1, Play.Find<FamilyLeader>("Wolf").currentMembersCount);
+        Assert.NotNull(GameObject.Find("Adult(Clone)"));
+    }
+
+    [Fact]
+    public void BabyComesFromAFamilyMemberOnce()
+    {
+        Player player = Play.Level();
+        player.GetComponent<Experience>().currentExp = 40;
+        NPC deer = Play.Find<NPC>("WildDeer");
+        player.transform.position = deer.transform.position + new Vector3(1, 0, 0);
+        Engine.Run(0.2f);
+        Play.Click("AddToHerd");
+        Engine.Run(0.2f);
+        Play.Click("MakeBaby");
+        BabyLeader babies = player.GetComponent<BabyLeader>();
+        Assert.Equal(new[] { "Ash" }, babies.parentNames);
+        Assert.Equal("Dot", GameObject.Find("Baby(Clone)").GetComponent<BabyMember>().label);
+        ScreenStats stats = (ScreenStats)Play.Controller<GUIController>().FindScreen<ScreenStats>();
+        Assert.True(stats.familyChildes[0].container.gameObject.activeSelf);
+        Assert.Equal("Ash", stats.familyMembers[0].familyName.text);
+        Engine.Run(0.2f);
+        Assert.False(Play.Shown("MakeBaby"));
+
+        Engine.LoadScene("HILLS");
+        Engine.Step(2);
+        Assert.Equal(new[] { "Ash" }, Play.Find<BabyLeader>("Wolf").parentNames);
+        Assert.NotNull(GameObject.Find("Baby(Clone)"));
+    }
+
+    [Fact]
+    public void FarSquadMemberIsTeleportedNearThePlayer()
+    {
+        Player player = Play.Level();
+        SquadLeader squad = player.GetComponent<SquadLeader>();
+        SquadMember member = squad.squadMembers.First(m => m != null);
+        member.transform.position = player.transform.position + new Vector3(0, 0, 150);
+        Engine.Run(1.1f);
+
+        Assert.True(Vector3.Distance(member.transform.position, player.transform.position) <= 21);
+        member.label = "Buddy";
+        Assert.Equal("Buddy", member.textIndicator.text);
+    }
+
+    [Fact]
+    public void PoolSpawnsOnGroundOutsideTheDeadZoneAndReplacesFarOnes()
+    {
+        Player player = Play.Level();
+        PullController pull = Play.Controller<PullController>();
+        Engine.Run(0.5f);
+        Transform[] spawned = pull.CurrentNPCs.Where(t => t != null).ToArray();
+        Assert.NotEmpty(spawned);
+        foreach (Transform npc in spawned)
+        {
+            Assert.Equal(0, npc.position.y, 1);
+            Assert.False(pull.deadZone.bounds.Contains(npc.position));
+        }
+
+        spawned[0].position = player.transform.position + new Vector3(0, 0, 150);
+        Engine.Run(2.1f);
+        Assert.True(spawned[0] == null);
+        Assert.Equal(spawned.Length, pull.CurrentNPCs.Count(t => t != null));
+    }
+
+    [Fact]
+    public void NpcWalksToItsWaypointAndTheKillZoneKills()
+    {
+        Play.Level();
+        NPC deer = Play.Find<NPC>("WildDeer");
+        Engine.Step();
+        IdleBehaivor first = deer.currentBehaivor;
+        Engine.Run(20);
+        Assert.True(first == null);
+        Assert.NotNull(deer.currentBehaivor);
+
+        deer.transform.position = Play.Find<Transform>("Pit").position;
+        Engine.Step(2);
+        Assert.Null(GameObject.Find("WildDeer"));
+        Assert.Equal(0, GameManager.instance.taskController.counterOfDeadZombie);
+    }
+
+    [Fact]
+    public void OneShotSoundsUseAFreeSourceAndLoopedOnesAreReused()
+    {
+        Play.Level();
+        SoundController sound = Play.Controller<SoundController>();
+        sound.PlayMonoSoundForNPC(AnimalController.EntityTypes.Boar, SoundController.npsSoundType.attacking, false);
+        sound.PlayMonoSoundForNPC(AnimalController.EntityTypes.Boar, SoundController.npsSoundType.gotHit, false);
+        sound.PlayMonoSoundForNPC(AnimalController.EntityTypes.Boar, SoundController.npsSoundType.dying, false);
+        Assert.Equal("Boar die", sound.monoSource3.clip.name);
+        sound.PlayMonoSoundForNPC(AnimalController.EntityTypes.Boar, SoundController.npsSoundType.eating, false);
+        Assert.Equal("Boar attack", sound.monoSource1.clip.name);
+
+        sound.PlayMonoSoundForNPC(AnimalController.EntityTypes.Deer, SoundController.npsSoundType.walking, true);
+        sound.PlayMonoSoundForNPC(AnimalController.EntityTypes.Deer, SoundController.npsSoundType.walking, true);
+        Assert.Single(sound.loopedSourcesForActions);
+        AudioSource steps = sound.loopedSourcesForActions[0].loopedAudioSource;
+        sound.PauseAllSounds();
+        Assert.False(steps.isPlaying);
+        sound.ResumeAllSounds();
+        Assert.True(steps.isPlaying);
+        sound.StopLoopedSound(AnimalController.EntityTypes.Deer, SoundController.npsSoundType.walking);
+        Assert.False(steps.isPlaying);
+    }
+}
