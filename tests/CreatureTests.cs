@@ -85,26 +85,29 @@ public class CreatureTests
     public void AttackHitsOnlyInsideTheZoneWithCooldownAndAKillPays()
     {
         Player player = Play.Level();
-        GameObject boar = Boar();
-        DmgTaker boarHP = boar.GetComponent<DmgTaker>();
-        boar.transform.position = player.transform.position + new Vector3(0, 0, 1.5f);
+        GameObject deer = GameObject.Find("WildDeer");
+        DmgTaker deerHP = deer.GetComponent<DmgTaker>();
+        deer.transform.position = player.transform.position + new Vector3(0, 0, 1.5f);
         Engine.Step(2);
-        Play.Click("Attack");
-        Assert.Equal(20, boarHP.currentHP);
-        Assert.True(Play.Controller<GUIController>().attackCD.cdImage.fillAmount > 0.9f);
-        Play.Click("Attack");
-        Assert.Equal(20, boarHP.currentHP);
-
-        Engine.Run(1.1f);
-        boar.transform.position = player.transform.position + new Vector3(0, 0, -3);
+        deer.transform.position = player.transform.position + new Vector3(0, 0, -3);
         Engine.Step();
         Play.Click("Attack");
-        Assert.Equal(20, boarHP.currentHP);
+        Assert.Equal(40, deerHP.currentHP);
 
-        boar.transform.position = player.transform.position + new Vector3(0, 0, 1.5f);
-        Engine.Step(2);
+        deer.transform.position = player.transform.position + new Vector3(0, 0, 1.5f);
+        Engine.Step();
         Play.Click("Attack");
-        Assert.Null(GameObject.Find("Boar"));
+        Assert.Equal(20, deerHP.currentHP);
+        Assert.True(Play.Controller<GUIController>().attackCD.cdImage.fillAmount > 0.9f);
+        deer.transform.position = player.transform.position + new Vector3(0, 0, 1.5f);
+        Play.Click("Attack");
+        Assert.Equal(20, deerHP.currentHP);
+
+        Engine.Run(1.1f);
+        deer.transform.position = player.transform.position + new Vector3(0, 0, 1.5f);
+        Engine.Step();
+        Play.Click("Attack");
+        Assert.Null(GameObject.Find("WildDeer"));
         Assert.NotNull(GameObject.Find("Meat(Clone)"));
         Assert.Equal(1, player.GetComponent<Experience>().currentLvl);
     }
@@ -181,7 +184,9 @@ public class CreatureTests
         Engine.Run(0.2f);
         Play.Click("AddToHerd");
         Assert.Equal("Ash", deer.GetComponent<FamilyMember>().label);
+        Play.Click("Stats");
         Assert.True(Play.Shown("Member0"));
+        Play.Click("Back");
 
         other.transform.position = player.transform.position + new Vector3(0, 0, 1);
         Engine.Run(0.2f);
@@ -238,14 +243,17 @@ public class CreatureTests
     {
         Player player = Play.Level();
         PullController pull = Play.Controller<PullController>();
-        Engine.Run(0.5f);
         Transform[] spawned = pull.CurrentNPCs.Where(t => t != null).ToArray();
         Assert.NotEmpty(spawned);
-        foreach (Transform npc in spawned)
+        // Those that joined the player's squad may since have been teleported near it.
+        foreach (Transform npc in spawned.Where(t => t.GetComponent<SquadMember>() == null))
         {
             Assert.Equal(0, npc.position.y, 1);
             Assert.False(pull.deadZone.bounds.Contains(npc.position));
         }
+
+        Engine.Run(3);
+        spawned = pull.CurrentNPCs.Where(t => t != null).ToArray();
 
         spawned[0].position = player.transform.position + new Vector3(0, 0, 150);
         Engine.Run(2.1f);
@@ -260,7 +268,10 @@ public class CreatureTests
         NPC deer = Play.Find<NPC>("WildDeer");
         Engine.Step();
         IdleBehaivor first = deer.currentBehaivor;
-        Engine.Run(20);
+        for (int frame = 0; frame < 1000 && first != null; frame++)
+        {
+            Engine.Step();
+        }
         Assert.True(first == null);
         Assert.NotNull(deer.currentBehaivor);
 

@@ -197,16 +197,16 @@ public static class Scenes
         finish.position = new Vector3(0, 0, 40);
         GameObject missions = Make("Missions");
         Mission first = MakeMission(missions, missionController, 50);
-        TaskEat eat = Make("Eat", first.transform).AddComponent<TaskEat>();
+        TaskEat eat = Make("EatTask", first.transform).AddComponent<TaskEat>();
         eat.foodTypes.Add(Food.FoodType.Carrot);
         first.tasks.Add(eat);
-        TaskReach reach = Make("Reach", first.transform).AddComponent<TaskReach>();
+        TaskReach reach = Make("ReachTask", first.transform).AddComponent<TaskReach>();
         reach.pointFinish = finish;
         first.tasks.Add(reach);
-        TaskKill kill = Make("Kill", MakeMission(missions, missionController, 80).transform).AddComponent<TaskKill>();
+        TaskKill kill = Make("KillTask", MakeMission(missions, missionController, 80).transform).AddComponent<TaskKill>();
         kill.allowedTypes.Add(AnimalController.EntityTypes.Boar);
         kill.transform.parent.GetComponent<Mission>().tasks.Add(kill);
-        TaskPickUpItem pickUp = Make("PickUp", MakeMission(missions, missionController, 100).transform).AddComponent<TaskPickUpItem>();
+        TaskPickUpItem pickUp = Make("PickUpTask", MakeMission(missions, missionController, 100).transform).AddComponent<TaskPickUpItem>();
         pickUp.itemType = Item.ItemType.COIN;
         pickUp.transform.parent.GetComponent<Mission>().tasks.Add(pickUp);
 
@@ -386,6 +386,12 @@ public static class Scenes
         GameObject label = Make("Label", go.transform);
         label.AddComponent<TextMesh>();
         label.AddComponent<TextIndicator>();
+        GameObject meat = Make("Meat");
+        Food food = MakeFood(meat, Food.FoodType.Meat, Food.Parameter.Hunger, 40);
+        meat.AddComponent<BoxCollider>();
+        food.isDesapear = true;
+        food.desapearTime = 30;
+        go.AddComponent<DropAfterDeath>().dropedEntity = Prefab(meat);
         if (fighter)
         {
             DmgDealer dealer = go.AddComponent<DmgDealer>();
@@ -393,12 +399,6 @@ public static class Scenes
             dealer.attackCD = 1.5f;
             dealer.autoTargetRange = 4;
             dealer.attackZone = Sphere("AttackZone", go.transform, new Vector3(0, 0, 1.5f), 2);
-            GameObject meat = Make("Meat");
-            Food food = MakeFood(meat, Food.FoodType.Meat, Food.Parameter.Hunger, 40);
-            meat.AddComponent<BoxCollider>();
-            food.isDesapear = true;
-            food.desapearTime = 30;
-            go.AddComponent<DropAfterDeath>().dropedEntity = Prefab(meat);
         }
         return go;
     }

@@ -28,6 +28,18 @@ namespace Animals
         /// </summary>
         public float runAwayDistance = 30f;
 
+        /// <summary>
+        /// The first waypoint is placed at once, since SquadLeader may move the NPC and replace
+        /// its waypoint before the NPC's first Update.
+        /// </summary>
+        void OnEnable()
+        {
+            if (currentBehaivor == null)
+            {
+                FindNextPoint();
+            }
+        }
+
         void Update()
         {
             DmgDealer dmgDealer = GetComponent<DmgDealer>();

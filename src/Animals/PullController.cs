@@ -173,6 +173,10 @@ namespace Animals
                 Physics.Raycast(ray, out hitWater, 1000, waterLayer);
                 Physics.Raycast(ray, out playerhit, 1000);
                 hits = new List<RaycastHit>(Physics.RaycastAll(ray, 1000, biomeLayer));
+                if (deadZone.bounds.Contains(hitGround.point))
+                {
+                    continue;
+                }
 
                 if (hitGround.point != Vector3.zero)
                 {
@@ -263,8 +267,9 @@ namespace Animals
             }
         }
         /// <summary>
-        /// Runs once per pullUpdateTime. It destroys NPCs farther than radiusOfSpawn, but destroyed
-        /// entries remain in CurrentNPCs as null and are filtered out on the next pass.
+        /// Runs once per pullUpdateTime. It replaces and destroys NPCs farther than radiusOfSpawn,
+        /// walking a copy since a replacement joins CurrentNPCs at once; destroyed entries remain
+        /// in CurrentNPCs as null and are filtered out on the next pass.
         /// </summary>
         IEnumerator cr_TimeToCheck()
         {
@@ -272,7 +277,7 @@ namespace Animals
             yield return new WaitForSeconds(pullUpdateTime);
             timeToCheck = true;
             List<Transform> tmpNPCs = new List<Transform>();
-            foreach (var item in CurrentNPCs.Where(f => f != null))
+            foreach (var item in CurrentNPCs.Where(f => f != null).ToList())
             {
                 if (item != null)
                 {

@@ -2,48 +2,47 @@
 using System;
 using System.Collections.Generic;
 
-namespace UnityEngine.Events
+namespace UnityEngine.Events;
+
+public delegate void UnityAction();
+
+public delegate void UnityAction<T0>(T0 arg0);
+
+[Serializable]
+public class UnityEvent
 {
-    public delegate void UnityAction();
+    [NonSerialized] private List<UnityAction> calls = new List<UnityAction>();
 
-    public delegate void UnityAction<T0>(T0 arg0);
+    public void AddListener(UnityAction call) => calls.Add(call);
+    public void RemoveListener(UnityAction call) => calls.Remove(call);
+    public void RemoveAllListeners() => calls.Clear();
+    public int GetPersistentEventCount() => 0;
 
-    [Serializable]
-    public class UnityEvent
+    /// <summary>Calls the listeners in the order they were added (on a snapshot).</summary>
+    public void Invoke()
     {
-        [NonSerialized] private List<UnityAction> calls = new List<UnityAction>();
-
-        public void AddListener(UnityAction call) => calls.Add(call);
-        public void RemoveListener(UnityAction call) => calls.Remove(call);
-        public void RemoveAllListeners() => calls.Clear();
-        public int GetPersistentEventCount() => 0;
-
-        /// <summary>Calls the listeners in the order they were added (on a snapshot).</summary>
-        public void Invoke()
+        foreach (UnityAction call in calls.ToArray())
         {
-            foreach (UnityAction call in calls.ToArray())
-            {
-                call();
-            }
+            call();
         }
     }
+}
 
-    [Serializable]
-    public class UnityEvent<T0>
+[Serializable]
+public class UnityEvent<T0>
+{
+    [NonSerialized] private List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
+
+    public void AddListener(UnityAction<T0> call) => calls.Add(call);
+    public void RemoveListener(UnityAction<T0> call) => calls.Remove(call);
+    public void RemoveAllListeners() => calls.Clear();
+    public int GetPersistentEventCount() => 0;
+
+    public void Invoke(T0 arg0)
     {
-        [NonSerialized] private List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
-
-        public void AddListener(UnityAction<T0> call) => calls.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => calls.Remove(call);
-        public void RemoveAllListeners() => calls.Clear();
-        public int GetPersistentEventCount() => 0;
-
-        public void Invoke(T0 arg0)
+        foreach (UnityAction<T0> call in calls.ToArray())
         {
-            foreach (UnityAction<T0> call in calls.ToArray())
-            {
-                call(arg0);
-            }
+            call(arg0);
         }
     }
 }

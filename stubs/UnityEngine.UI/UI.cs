@@ -3,152 +3,127 @@ using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
-namespace UnityEngine.UI
+namespace UnityEngine.UI;
+
+public class Graphic : UIBehaviour
 {
-    public class Graphic : UIBehaviour
+    public Color color { get; set; } = Color.white;
+}
+
+public class Text : Graphic
+{
+    public string text { get; set; } = "";
+    public int fontSize { get; set; } = 14;
+}
+
+public class Image : Graphic
+{
+    private float m_FillAmount = 1f;
+
+    public Sprite sprite { get; set; }
+
+    /// <summary>0..1, default 1.</summary>
+    public float fillAmount
     {
-        public Color color { get; set; } = Color.white;
+        get => m_FillAmount;
+        set => m_FillAmount = Mathf.Clamp01(value);
+    }
+}
+
+public class Selectable : UIBehaviour
+{
+    public bool interactable { get; set; } = true;
+}
+
+public class Button : Selectable
+{
+    [Serializable]
+    public class ButtonClickedEvent : UnityEvent
+    {
     }
 
-    public class MaskableGraphic : Graphic
+    public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+}
+
+/// <summary>value is clamped to minValue..maxValue (default 0..1); a change calls onValueChanged.</summary>
+public class Slider : Selectable
+{
+    [Serializable]
+    public class SliderEvent : UnityEvent<float>
     {
     }
 
-    public class Text : MaskableGraphic
-    {
-        public string text { get; set; } = "";
-        public int fontSize { get; set; } = 14;
-    }
+    private float m_Value;
+    private float m_MinValue;
+    private float m_MaxValue = 1f;
 
-    public class Image : MaskableGraphic
-    {
-        private float m_FillAmount = 1f;
+    public SliderEvent onValueChanged { get; set; } = new SliderEvent();
 
-        public enum Type
+    public float minValue
+    {
+        get => m_MinValue;
+        set
         {
-            Simple,
-            Sliced,
-            Tiled,
-            Filled
+            m_MinValue = value;
+            this.value = m_Value;
         }
+    }
 
-        public Sprite sprite { get; set; }
-        public Type type { get; set; }
-
-        /// <summary>0..1, default 1.</summary>
-        public float fillAmount
+    public float maxValue
+    {
+        get => m_MaxValue;
+        set
         {
-            get => m_FillAmount;
-            set => m_FillAmount = Mathf.Clamp01(value);
+            m_MaxValue = value;
+            this.value = m_Value;
         }
     }
 
-    public class Selectable : UIBehaviour
+    public float value
     {
-        public bool interactable { get; set; } = true;
-    }
-
-    public class Button : Selectable
-    {
-        [Serializable]
-        public class ButtonClickedEvent : UnityEvent
+        get => m_Value;
+        set
         {
-        }
-
-        public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
-    }
-
-    /// <summary>value is clamped to minValue..maxValue (default 0..1); a change calls onValueChanged.</summary>
-    public class Slider : Selectable
-    {
-        [Serializable]
-        public class SliderEvent : UnityEvent<float>
-        {
-        }
-
-        private float m_Value;
-        private float m_MinValue;
-        private float m_MaxValue = 1f;
-
-        public bool wholeNumbers { get; set; }
-        public SliderEvent onValueChanged { get; set; } = new SliderEvent();
-
-        public float minValue
-        {
-            get => m_MinValue;
-            set
+            float v = Mathf.Clamp(value, Math.Min(m_MinValue, m_MaxValue), Math.Max(m_MinValue, m_MaxValue));
+            if (v != m_Value)
             {
-                m_MinValue = value;
-                this.value = m_Value;
+                m_Value = v;
+                onValueChanged.Invoke(v);
             }
         }
+    }
+}
 
-        public float maxValue
+/// <summary>value and size in 0..1; a change of value calls onValueChanged.</summary>
+public class Scrollbar : Selectable
+{
+    [Serializable]
+    public class ScrollEvent : UnityEvent<float>
+    {
+    }
+
+    private float m_Value;
+    private float m_Size = 0.2f;
+
+    public ScrollEvent onValueChanged { get; set; } = new ScrollEvent();
+
+    public float value
+    {
+        get => m_Value;
+        set
         {
-            get => m_MaxValue;
-            set
+            float v = Mathf.Clamp01(value);
+            if (v != m_Value)
             {
-                m_MaxValue = value;
-                this.value = m_Value;
+                m_Value = v;
+                onValueChanged.Invoke(v);
             }
-        }
-
-        public float value
-        {
-            get => m_Value;
-            set
-            {
-                float v = Mathf.Clamp(value, Math.Min(m_MinValue, m_MaxValue), Math.Max(m_MinValue, m_MaxValue));
-                if (wholeNumbers)
-                {
-                    v = Mathf.Round(v);
-                }
-                if (v != m_Value)
-                {
-                    m_Value = v;
-                    onValueChanged.Invoke(v);
-                }
-            }
-        }
-
-        public float normalizedValue
-        {
-            get => m_MaxValue == m_MinValue ? 0f : Mathf.InverseLerp(m_MinValue, m_MaxValue, m_Value);
-            set => this.value = Mathf.Lerp(m_MinValue, m_MaxValue, value);
         }
     }
 
-    /// <summary>value and size in 0..1; a change of value calls onValueChanged.</summary>
-    public class Scrollbar : Selectable
+    public float size
     {
-        [Serializable]
-        public class ScrollEvent : UnityEvent<float>
-        {
-        }
-
-        private float m_Value;
-        private float m_Size = 0.2f;
-
-        public ScrollEvent onValueChanged { get; set; } = new ScrollEvent();
-
-        public float value
-        {
-            get => m_Value;
-            set
-            {
-                float v = Mathf.Clamp01(value);
-                if (v != m_Value)
-                {
-                    m_Value = v;
-                    onValueChanged.Invoke(v);
-                }
-            }
-        }
-
-        public float size
-        {
-            get => m_Size;
-            set => m_Size = Mathf.Clamp01(value);
-        }
+        get => m_Size;
+        set => m_Size = Mathf.Clamp01(value);
     }
 }

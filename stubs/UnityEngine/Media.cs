@@ -3,185 +3,156 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+public class Camera : Behaviour
 {
-    public class Camera : Behaviour
-    {
-        public float fieldOfView { get; set; } = 60f;
-        public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
-        public float[] layerCullDistances { get; set; } = new float[32];
+    public float fieldOfView { get; set; } = 60f;
+    public float[] layerCullDistances { get; set; } = new float[32];
 
-        /// <summary>The first live, enabled camera on an object tagged "MainCamera".</summary>
-        public static Camera main
+    /// <summary>The first live, enabled camera on an object tagged "MainCamera".</summary>
+    public static Camera main
+    {
+        get
         {
-            get
+            foreach (Object o in Engine.FindLive(typeof(Camera)))
             {
-                foreach (Object o in Engine.FindLive(typeof(Camera)))
+                Camera c = (Camera)o;
+                if (c.enabled && c.CompareTag("MainCamera"))
                 {
-                    Camera c = (Camera)o;
-                    if (c.enabled && c.CompareTag("MainCamera"))
-                    {
-                        return c;
-                    }
+                    return c;
                 }
-                return null;
             }
+            return null;
         }
     }
+}
 
-    public class Renderer : Component
+public class Renderer : Component
+{
+    public bool enabled { get; set; } = true;
+    public int sortingOrder { get; set; }
+}
+
+public class MeshRenderer : Renderer
+{
+}
+
+public class TextMesh : Component
+{
+    public string text { get; set; } = "";
+    public Color color { get; set; } = Color.white;
+}
+
+public class Sprite : Object
+{
+    public Sprite()
     {
-        public bool enabled { get; set; } = true;
-        public int sortingOrder { get; set; }
-        public Bounds bounds => new Bounds(transform.position, Vector3.one);
     }
+}
 
-    public class MeshRenderer : Renderer
+/// <summary>Keeps parameters in dictionaries; triggers stay set until reset.</summary>
+public class Animator : Behaviour
+{
+    private readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+    private readonly Dictionary<string, float> floats = new Dictionary<string, float>();
+    private readonly HashSet<string> triggers = new HashSet<string>();
+
+    public void SetBool(string name, bool value) => bools[name] = value;
+    public bool GetBool(string name) => bools.TryGetValue(name, out bool v) && v;
+    public void SetFloat(string name, float value) => floats[name] = value;
+    public float GetFloat(string name) => floats.TryGetValue(name, out float v) ? v : 0f;
+    public void SetTrigger(string name) => triggers.Add(name);
+
+    /// <summary>Host-side check: was the trigger set (and not reset)?</summary>
+    public bool IsTriggerSet(string name) => triggers.Contains(name);
+}
+
+public sealed class AudioClip : Object
+{
+    public int samples { get; private set; }
+    public int channels { get; private set; }
+    public int frequency { get; private set; }
+
+    /// <summary>Length in seconds: samples / frequency.</summary>
+    public float length => frequency > 0 ? (float)samples / frequency : 0f;
+
+    private AudioClip()
     {
     }
 
-    public class TextMesh : Component
+    public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) =>
+        new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency };
+}
+
+/// <summary>Play runs for the clip's length in game time (forever when looping); PlayOneShot runs alongside.</summary>
+public class AudioSource : Behaviour
+{
+    public AudioClip clip { get; set; }
+    public bool loop { get; set; }
+    public float volume { get; set; } = 1f;
+
+    [NonSerialized] private bool playing;
+    [NonSerialized] private double playEnd;
+    [NonSerialized] private double pausedLeft = -1;
+    [NonSerialized] private double oneShotEnd;
+
+    public bool isPlaying =>
+        (playing && (loop || Engine.time < playEnd)) || Engine.time < oneShotEnd;
+
+    public void Play()
     {
-        public string text { get; set; } = "";
-        public Color color { get; set; } = Color.white;
-        public int fontSize { get; set; }
+        if (clip == null)
+        {
+            return;
+        }
+        double length = clip.length;
+        double left = pausedLeft >= 0 ? pausedLeft : length;
+        pausedLeft = -1;
+        playing = true;
+        playEnd = Engine.time + left;
     }
 
-    public class Sprite : Object
+    public void Stop()
     {
-        public Sprite()
-        {
-        }
-
-        public Sprite(string name)
-        {
-            this.name = name;
-        }
+        playing = false;
+        pausedLeft = -1;
+        oneShotEnd = 0;
     }
 
-    /// <summary>Keeps parameters in dictionaries; triggers stay set until reset.</summary>
-    public class Animator : Behaviour
+    public void Pause()
     {
-        private readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-        private readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-        private readonly Dictionary<string, int> ints = new Dictionary<string, int>();
-        private readonly HashSet<string> triggers = new HashSet<string>();
-
-        public float speed { get; set; } = 1f;
-
-        public void SetBool(string name, bool value) => bools[name] = value;
-        public bool GetBool(string name) => bools.TryGetValue(name, out bool v) && v;
-        public void SetFloat(string name, float value) => floats[name] = value;
-        public float GetFloat(string name) => floats.TryGetValue(name, out float v) ? v : 0f;
-        public void SetInteger(string name, int value) => ints[name] = value;
-        public int GetInteger(string name) => ints.TryGetValue(name, out int v) ? v : 0;
-        public void SetTrigger(string name) => triggers.Add(name);
-        public void ResetTrigger(string name) => triggers.Remove(name);
-
-        /// <summary>Host-side check: was the trigger set (and not reset)?</summary>
-        public bool IsTriggerSet(string name) => triggers.Contains(name);
+        if (isPlaying)
+        {
+            pausedLeft = Math.Max(0, playEnd - Engine.time);
+        }
+        playing = false;
+        oneShotEnd = 0;
     }
 
-    public sealed class AudioClip : Object
+    public void PlayOneShot(AudioClip oneShot)
     {
-        public int samples { get; private set; }
-        public int channels { get; private set; }
-        public int frequency { get; private set; }
-
-        /// <summary>Length in seconds: samples / frequency.</summary>
-        public float length => frequency > 0 ? (float)samples / frequency : 0f;
-
-        private AudioClip()
+        if (oneShot != null)
         {
-        }
-
-        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) =>
-            new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency };
-    }
-
-    /// <summary>Play runs for the clip's length in game time (forever when looping); PlayOneShot runs alongside.</summary>
-    public class AudioSource : Behaviour
-    {
-        public AudioClip clip { get; set; }
-        public bool loop { get; set; }
-        public float volume { get; set; } = 1f;
-        public float pitch { get; set; } = 1f;
-        public bool mute { get; set; }
-        public bool playOnAwake { get; set; } = true;
-
-        [NonSerialized] private bool playing;
-        [NonSerialized] private double playEnd;
-        [NonSerialized] private double pausedLeft = -1;
-        [NonSerialized] private double oneShotEnd;
-
-        public bool isPlaying =>
-            (playing && (loop || Engine.time < playEnd)) || Engine.time < oneShotEnd;
-
-        public void Play()
-        {
-            if (clip == null)
-            {
-                return;
-            }
-            double length = clip.length;
-            double left = pausedLeft >= 0 ? pausedLeft : length;
-            pausedLeft = -1;
-            playing = true;
-            playEnd = Engine.time + left;
-        }
-
-        public void Stop()
-        {
-            playing = false;
-            pausedLeft = -1;
-            oneShotEnd = 0;
-        }
-
-        public void Pause()
-        {
-            if (isPlaying)
-            {
-                pausedLeft = Math.Max(0, playEnd - Engine.time);
-            }
-            playing = false;
-            oneShotEnd = 0;
-        }
-
-        public void UnPause()
-        {
-            if (pausedLeft >= 0)
-            {
-                Play();
-            }
-        }
-
-        public void PlayOneShot(AudioClip oneShot) => PlayOneShot(oneShot, 1f);
-
-        public void PlayOneShot(AudioClip oneShot, float volumeScale)
-        {
-            if (oneShot != null)
-            {
-                oneShotEnd = Math.Max(oneShotEnd, Engine.time + oneShot.length);
-            }
+            oneShotEnd = Math.Max(oneShotEnd, Engine.time + oneShot.length);
         }
     }
+}
 
-    /// <summary>Each call appends a line like "DrawLine (0.0, 0.0, 0.0) (1.0, 0.0, 0.0) RGBA(...)" to drawn.</summary>
-    public static class Gizmos
-    {
-        public static Color color { get; set; } = Color.white;
-        public static List<string> drawn = new List<string>();
+/// <summary>Each call appends a line like "DrawLine (0.0, 0.0, 0.0) (1.0, 0.0, 0.0) RGBA(...)" to drawn.</summary>
+public static class Gizmos
+{
+    public static Color color { get; set; } = Color.white;
+    public static List<string> drawn = new List<string>();
 
-        private static void Add(string what, object a, object b) =>
-            drawn.Add(what + " " + Format(a) + " " + Format(b) + " " + color);
+    private static void Add(string what, object a, object b) =>
+        drawn.Add(what + " " + Format(a) + " " + Format(b) + " " + color);
 
-        private static string Format(object o) => o is float f ? f.ToString(CultureInfo.InvariantCulture) : o.ToString();
+    private static string Format(object o) => o is float f ? f.ToString(CultureInfo.InvariantCulture) : o.ToString();
 
-        public static void DrawLine(Vector3 from, Vector3 to) => Add("DrawLine", from, to);
-        public static void DrawSphere(Vector3 center, float radius) => Add("DrawSphere", center, radius);
-        public static void DrawWireSphere(Vector3 center, float radius) => Add("DrawWireSphere", center, radius);
-        public static void DrawCube(Vector3 center, Vector3 size) => Add("DrawCube", center, size);
-        public static void DrawWireCube(Vector3 center, Vector3 size) => Add("DrawWireCube", center, size);
-    }
+    public static void DrawLine(Vector3 from, Vector3 to) => Add("DrawLine", from, to);
+    public static void DrawSphere(Vector3 center, float radius) => Add("DrawSphere", center, radius);
+    public static void DrawWireSphere(Vector3 center, float radius) => Add("DrawWireSphere", center, radius);
+    public static void DrawCube(Vector3 center, Vector3 size) => Add("DrawCube", center, size);
+    public static void DrawWireCube(Vector3 center, Vector3 size) => Add("DrawWireCube", center, size);
 }

@@ -3,324 +3,264 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+public enum Space
 {
-    public enum Space
+    World,
+    Self
+}
+
+public class Transform : Component, IEnumerable
+{
+    [NonSerialized] internal Transform m_Parent;
+    [NonSerialized] internal List<Transform> m_Children = new List<Transform>();
+    internal Vector3 m_LocalPosition = Vector3.zero;
+    internal Quaternion m_LocalRotation = Quaternion.identity;
+    internal Vector3 m_LocalScale = Vector3.one;
+
+    internal Transform()
     {
-        World,
-        Self
     }
 
-    public class Transform : Component, IEnumerable
+    public Vector3 localPosition
     {
-        [NonSerialized] internal Transform m_Parent;
-        [NonSerialized] internal List<Transform> m_Children = new List<Transform>();
-        internal Vector3 m_LocalPosition = Vector3.zero;
-        internal Quaternion m_LocalRotation = Quaternion.identity;
-        internal Vector3 m_LocalScale = Vector3.one;
+        get => m_LocalPosition;
+        set => m_LocalPosition = value;
+    }
 
-        internal Transform()
-        {
-        }
+    public Quaternion localRotation
+    {
+        get => m_LocalRotation;
+        set => m_LocalRotation = Quaternion.Normalize(value);
+    }
 
-        public Vector3 localPosition
-        {
-            get => m_LocalPosition;
-            set => m_LocalPosition = value;
-        }
+    public Vector3 localScale
+    {
+        get => m_LocalScale;
+        set => m_LocalScale = value;
+    }
 
-        public Quaternion localRotation
-        {
-            get => m_LocalRotation;
-            set => m_LocalRotation = Quaternion.Normalize(value);
-        }
+    public Vector3 position
+    {
+        get => m_Parent is null ? m_LocalPosition : m_Parent.TransformPoint(m_LocalPosition);
+        set => m_LocalPosition = m_Parent is null ? value : m_Parent.InverseTransformPoint(value);
+    }
 
-        public Vector3 localScale
-        {
-            get => m_LocalScale;
-            set => m_LocalScale = value;
-        }
+    public Quaternion rotation
+    {
+        get => m_Parent is null ? m_LocalRotation : m_Parent.rotation * m_LocalRotation;
+        set => localRotation = m_Parent is null ? value : Quaternion.Inverse(m_Parent.rotation) * value;
+    }
 
-        public Vector3 position
-        {
-            get => m_Parent is null ? m_LocalPosition : m_Parent.TransformPoint(m_LocalPosition);
-            set => m_LocalPosition = m_Parent is null ? value : m_Parent.InverseTransformPoint(value);
-        }
+    public Vector3 lossyScale => m_Parent is null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale);
 
-        public Quaternion rotation
-        {
-            get => m_Parent is null ? m_LocalRotation : m_Parent.rotation * m_LocalRotation;
-            set => localRotation = m_Parent is null ? value : Quaternion.Inverse(m_Parent.rotation) * value;
-        }
+    public Vector3 eulerAngles
+    {
+        get => rotation.eulerAngles;
+        set => rotation = Quaternion.Euler(value);
+    }
 
-        public Vector3 lossyScale => m_Parent is null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale);
+    public Vector3 localEulerAngles
+    {
+        get => m_LocalRotation.eulerAngles;
+        set => localRotation = Quaternion.Euler(value);
+    }
 
-        public Vector3 eulerAngles
-        {
-            get => rotation.eulerAngles;
-            set => rotation = Quaternion.Euler(value);
-        }
+    public Vector3 forward
+    {
+        get => rotation * Vector3.forward;
+        set => rotation = Quaternion.LookRotation(value);
+    }
 
-        public Vector3 localEulerAngles
-        {
-            get => m_LocalRotation.eulerAngles;
-            set => localRotation = Quaternion.Euler(value);
-        }
+    public Vector3 right => rotation * Vector3.right;
+    public Vector3 up => rotation * Vector3.up;
 
-        public Vector3 forward
-        {
-            get => rotation * Vector3.forward;
-            set => rotation = Quaternion.LookRotation(value);
-        }
+    public Vector3 TransformPoint(Vector3 p)
+    {
+        Vector3 local = m_LocalPosition + m_LocalRotation * Vector3.Scale(m_LocalScale, p);
+        return m_Parent is null ? local : m_Parent.TransformPoint(local);
+    }
 
-        public Vector3 right
-        {
-            get => rotation * Vector3.right;
-            set => rotation = Quaternion.FromToRotation(Vector3.right, value);
-        }
+    public Vector3 InverseTransformPoint(Vector3 p)
+    {
+        Vector3 local = m_Parent is null ? p : m_Parent.InverseTransformPoint(p);
+        Vector3 v = Quaternion.Inverse(m_LocalRotation) * (local - m_LocalPosition);
+        return new Vector3(Div(v.x, m_LocalScale.x), Div(v.y, m_LocalScale.y), Div(v.z, m_LocalScale.z));
+    }
 
-        public Vector3 up
-        {
-            get => rotation * Vector3.up;
-            set => rotation = Quaternion.FromToRotation(Vector3.up, value);
-        }
+    private static float Div(float a, float b) => b == 0f ? 0f : a / b;
 
-        public Vector3 TransformPoint(Vector3 p)
-        {
-            Vector3 local = m_LocalPosition + m_LocalRotation * Vector3.Scale(m_LocalScale, p);
-            return m_Parent is null ? local : m_Parent.TransformPoint(local);
-        }
+    public Vector3 TransformDirection(Vector3 d) => rotation * d;
 
-        public Vector3 InverseTransformPoint(Vector3 p)
-        {
-            Vector3 local = m_Parent is null ? p : m_Parent.InverseTransformPoint(p);
-            Vector3 v = Quaternion.Inverse(m_LocalRotation) * (local - m_LocalPosition);
-            return new Vector3(Div(v.x, m_LocalScale.x), Div(v.y, m_LocalScale.y), Div(v.z, m_LocalScale.z));
-        }
+    // ---- Hierarchy ----
 
-        private static float Div(float a, float b) => b == 0f ? 0f : a / b;
+    public Transform parent
+    {
+        get => m_Parent;
+        set => SetParent(value, true);
+    }
 
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
-        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
-        public Vector3 TransformVector(Vector3 v) => TransformPoint(v) - TransformPoint(Vector3.zero);
-
-        // ---- Hierarchy ----
-
-        public Transform parent
-        {
-            get => m_Parent;
-            set => SetParent(value, true);
-        }
-
-        public Transform root
-        {
-            get
-            {
-                Transform t = this;
-                while (t.m_Parent is not null)
-                {
-                    t = t.m_Parent;
-                }
-                return t;
-            }
-        }
-
-        public int childCount => m_Children.Count;
-
-        public void SetParent(Transform p) => SetParent(p, true);
-
-        /// <summary>Moves under p; with worldPositionStays the world pose is kept, otherwise the local one.</summary>
-        public void SetParent(Transform p, bool worldPositionStays)
-        {
-            for (Transform t = p; t is not null; t = t.m_Parent)
-            {
-                if (ReferenceEquals(t, this))
-                {
-                    Debug.LogError("Can't make '" + name + "' a child of itself or of its own children");
-                    return;
-                }
-            }
-            if (ReferenceEquals(p, m_Parent))
-            {
-                return;
-            }
-            Vector3 wp = position, ws = lossyScale;
-            Quaternion wr = rotation;
-            bool wasActive = m_GameObject.activeInHierarchy;
-            m_Parent?.m_Children.Remove(this);
-            m_Parent = p;
-            p?.m_Children.Add(this);
-            if (worldPositionStays)
-            {
-                position = wp;
-                rotation = wr;
-                if (p is not null)
-                {
-                    Vector3 ps = p.lossyScale;
-                    m_LocalScale = new Vector3(Div(ws.x, ps.x), Div(ws.y, ps.y), Div(ws.z, ps.z));
-                }
-                else
-                {
-                    m_LocalScale = ws;
-                }
-            }
-            Engine.ActiveChanged(m_GameObject, wasActive);
-        }
-
-        public Transform GetChild(int index)
-        {
-            if (index < 0 || index >= m_Children.Count)
-            {
-                throw new UnityException("Transform child out of bounds");
-            }
-            return m_Children[index];
-        }
-
-        /// <summary>Finds a child by name, or a descendant by a path like "Panel/Text".</summary>
-        public Transform Find(string n)
+    public Transform root
+    {
+        get
         {
             Transform t = this;
-            foreach (string part in n.Split('/'))
+            while (t.m_Parent is not null)
             {
-                Transform next = null;
-                foreach (Transform c in t.m_Children)
-                {
-                    if (c.name == part)
-                    {
-                        next = c;
-                        break;
-                    }
-                }
-                if (next == null)
-                {
-                    return null;
-                }
-                t = next;
+                t = t.m_Parent;
             }
             return t;
         }
+    }
 
-        public Transform FindChild(string n) => Find(n);
+    public int childCount => m_Children.Count;
 
-        public void DetachChildren()
+    public void SetParent(Transform p) => SetParent(p, true);
+
+    /// <summary>Moves under p; with worldPositionStays the world pose is kept, otherwise the local one.</summary>
+    public void SetParent(Transform p, bool worldPositionStays)
+    {
+        for (Transform t = p; t is not null; t = t.m_Parent)
         {
-            foreach (Transform c in m_Children.ToArray())
+            if (ReferenceEquals(t, this))
             {
-                c.SetParent(null, true);
+                Debug.LogError("Can't make '" + name + "' a child of itself or of its own children");
+                return;
             }
         }
-
-        public bool IsChildOf(Transform p)
+        if (ReferenceEquals(p, m_Parent))
         {
-            for (Transform t = this; t is not null; t = t.m_Parent)
-            {
-                if (ReferenceEquals(t, p))
-                {
-                    return true;
-                }
-            }
-            return false;
+            return;
         }
-
-        public int GetSiblingIndex() => m_Parent is null ? 0 : m_Parent.m_Children.IndexOf(this);
-
-        public void SetSiblingIndex(int index)
+        Vector3 wp = position, ws = lossyScale;
+        Quaternion wr = rotation;
+        bool wasActive = m_GameObject.activeInHierarchy;
+        m_Parent?.m_Children.Remove(this);
+        m_Parent = p;
+        p?.m_Children.Add(this);
+        if (worldPositionStays)
         {
-            if (m_Parent is not null)
+            position = wp;
+            rotation = wr;
+            if (p is not null)
             {
-                m_Parent.m_Children.Remove(this);
-                m_Parent.m_Children.Insert(Mathf.Clamp(index, 0, m_Parent.m_Children.Count), this);
-            }
-        }
-
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-
-        public IEnumerator GetEnumerator() => m_Children.ToArray().GetEnumerator();
-
-        // ---- Movement ----
-
-        public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
-        public void LookAt(Transform target, Vector3 worldUp) => LookAt(target.position, worldUp);
-        public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
-
-        public void LookAt(Vector3 worldPosition, Vector3 worldUp)
-        {
-            Vector3 d = worldPosition - position;
-            if (d.sqrMagnitude > 1e-12f)
-            {
-                rotation = Quaternion.LookRotation(d, worldUp);
-            }
-        }
-
-        public void Translate(Vector3 translation) => Translate(translation, Space.Self);
-
-        public void Translate(Vector3 translation, Space relativeTo) =>
-            position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
-
-        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z), Space.Self);
-        public void Translate(float x, float y, float z, Space relativeTo) => Translate(new Vector3(x, y, z), relativeTo);
-
-        public void Rotate(Vector3 eulers) => Rotate(eulers, Space.Self);
-
-        public void Rotate(Vector3 eulers, Space relativeTo)
-        {
-            Quaternion q = Quaternion.Euler(eulers);
-            if (relativeTo == Space.Self)
-            {
-                localRotation = m_LocalRotation * q;
+                Vector3 ps = p.lossyScale;
+                m_LocalScale = new Vector3(Div(ws.x, ps.x), Div(ws.y, ps.y), Div(ws.z, ps.z));
             }
             else
             {
-                rotation = q * rotation;
+                m_LocalScale = ws;
             }
         }
+        Engine.ActiveChanged(m_GameObject, wasActive);
+    }
 
-        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z), Space.Self);
-
-        /// <summary>AddComponent&lt;RectTransform&gt;: a RectTransform takes this Transform's place, pose, parent and children.</summary>
-        internal RectTransform ReplaceWithRect()
+    public Transform GetChild(int index)
+    {
+        if (index < 0 || index >= m_Children.Count)
         {
-            RectTransform r = new RectTransform();
-            r.m_GameObject = m_GameObject;
-            r.m_LocalPosition = m_LocalPosition;
-            r.m_LocalRotation = m_LocalRotation;
-            r.m_LocalScale = m_LocalScale;
-            r.m_Parent = m_Parent;
-            if (m_Parent is not null)
+            throw new UnityException("Transform child out of bounds");
+        }
+        return m_Children[index];
+    }
+
+    /// <summary>Finds a child by name, or a descendant by a path like "Panel/Text".</summary>
+    public Transform Find(string n)
+    {
+        Transform t = this;
+        foreach (string part in n.Split('/'))
+        {
+            Transform next = null;
+            foreach (Transform c in t.m_Children)
             {
-                m_Parent.m_Children[m_Parent.m_Children.IndexOf(this)] = r;
+                if (c.name == part)
+                {
+                    next = c;
+                    break;
+                }
             }
-            r.m_Children = m_Children;
-            foreach (Transform c in m_Children)
+            if (next == null)
             {
-                c.m_Parent = r;
+                return null;
             }
-            m_Children = new List<Transform>();
-            m_Parent = null;
-            m_GameObject.m_Components[0] = r;
-            m_Destroyed = true;
-            return r;
+            t = next;
+        }
+        return t;
+    }
+
+    public Transform FindChild(string n) => Find(n);
+
+    public void DetachChildren()
+    {
+        foreach (Transform c in m_Children.ToArray())
+        {
+            c.SetParent(null, true);
         }
     }
 
-    public sealed class RectTransform : Transform
-    {
-        public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
-        public Vector2 anchoredPosition { get; set; }
-        public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
+    public IEnumerator GetEnumerator() => m_Children.ToArray().GetEnumerator();
 
-        internal RectTransform()
+    // ---- Movement ----
+
+    public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
+    public void LookAt(Transform target, Vector3 worldUp) => LookAt(target.position, worldUp);
+    public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
+
+    public void LookAt(Vector3 worldPosition, Vector3 worldUp)
+    {
+        Vector3 d = worldPosition - position;
+        if (d.sqrMagnitude > 1e-12f)
         {
+            rotation = Quaternion.LookRotation(d, worldUp);
         }
     }
 
-    public class UnityException : Exception
+    public void Translate(Vector3 translation) => Translate(translation, Space.Self);
+
+    public void Translate(Vector3 translation, Space relativeTo) =>
+        position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
+
+    public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z), Space.Self);
+
+    /// <summary>AddComponent&lt;RectTransform&gt;: a RectTransform takes this Transform's place, pose, parent and children.</summary>
+    internal RectTransform ReplaceWithRect()
     {
-        public UnityException(string message) : base(message)
+        RectTransform r = new RectTransform();
+        r.m_GameObject = m_GameObject;
+        r.m_LocalPosition = m_LocalPosition;
+        r.m_LocalRotation = m_LocalRotation;
+        r.m_LocalScale = m_LocalScale;
+        r.m_Parent = m_Parent;
+        if (m_Parent is not null)
         {
+            m_Parent.m_Children[m_Parent.m_Children.IndexOf(this)] = r;
         }
+        r.m_Children = m_Children;
+        foreach (Transform c in m_Children)
+        {
+            c.m_Parent = r;
+        }
+        m_Children = new List<Transform>();
+        m_Parent = null;
+        m_GameObject.m_Components[0] = r;
+        m_Destroyed = true;
+        return r;
+    }
+}
+
+public sealed class RectTransform : Transform
+{
+    public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
+
+    internal RectTransform()
+    {
+    }
+}
+
+public class UnityException : Exception
+{
+    public UnityException(string message) : base(message)
+    {
     }
 }
