@@ -85,6 +85,7 @@ public class CreatureTests
     public void AttackHitsOnlyInsideTheZoneWithCooldownAndAKillPays()
     {
         Player player = Play.Level();
+        GameObject.Find("Boar").transform.position = new Vector3(50, 0.5f, 50);
         GameObject deer = GameObject.Find("WildDeer");
         DmgTaker deerHP = deer.GetComponent<DmgTaker>();
         deer.transform.position = player.transform.position + new Vector3(0, 0, 1.5f);

@@ -23,7 +23,7 @@ static class Program
             switch (words[0])
             {
                 case "click":
-                    Click(words[1]);
+                    Click(line.Trim().Substring(words[0].Length).Trim());
                     Engine.Step();
                     break;
                 case "axis":

@@ -174,11 +174,11 @@ public static class Scenes
         GameObject coin = Box("Coin", new Vector3(-3, 0.5f, 3), Vector3.one, 0, false);
         coin.AddComponent<Item>().currentType = Item.ItemType.COIN;
         GameObject recruit = MakeAnimal("WildDeer", AnimalController.EntityTypes.Deer, DmgTaker.Type.neutral, false);
-        recruit.transform.position = new Vector3(-6, 0.5f, 0);
+        recruit.transform.position = new Vector3(-3, 0.5f, 0);
         PossibleFamilyMember possible = recruit.AddComponent<PossibleFamilyMember>();
         possible.textIndicator = recruit.GetComponentInChildren<TextIndicator>();
         GameObject boar = MakeAnimal("Boar", AnimalController.EntityTypes.Boar, DmgTaker.Type.enemy, true);
-        boar.transform.position = new Vector3(0, 0.5f, 8);
+        boar.transform.position = new Vector3(0, 0.5f, 3);
 
         // The wildlife pool.
         PullController pull = controllers.AddComponent<PullController>();

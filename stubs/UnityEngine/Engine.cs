@@ -59,18 +59,24 @@ public static class Engine
 
     // ================= Host API =================
 
-    /// <summary>Empties the world: objects, scenes, time, input, prefs (memory and file path), log, random seed.</summary>
+    /// <summary>
+    /// Empties the world as leaving play mode does (every object counts as destroyed, then gets OnDisable/OnDestroy),
+    /// then clears scenes, time, input, prefs (memory and file path), the log and the random seed.
+    /// </summary>
     public static void Reset()
     {
-        foreach (GameObject go in objects)
+        List<GameObject> all = new List<GameObject>();
+        foreach (GameObject go in objects.ToArray())
         {
-            go.m_Destroyed = true;
-            foreach (Component c in go.m_Components)
+            if (go.transform.m_Parent is null)
             {
-                c.m_Destroyed = true;
+                CollectTree(go, all);
             }
         }
-        objects.Clear();
+        PlayerPrefs.ResetAll();
+        building = true;
+        Teardown(all, true);
+        MarkDestroyed(new List<GameObject>(objects));
         scenes.Clear();
         coroutines.Clear();
         invokes.Clear();
@@ -228,7 +234,7 @@ public static class Engine
     /// </summary>
     private static void DoLoad(int index)
     {
-        HashSet<GameObject> existing = new HashSet<GameObject>(objects);
+        HashSet<object> existing = new HashSet<object>(objects, ReferenceEqualityComparer.Instance);
         List<GameObject> old = new List<GameObject>();
         foreach (GameObject go in objects.ToArray())
         {
@@ -593,7 +599,7 @@ public static class Engine
         {
             timedDestroys.Add(new KeyValuePair<Object, double>(obj, time + t));
         }
-        else if (!pendingDestroys.Contains(obj))
+        else if (!pendingDestroys.Exists(o => ReferenceEquals(o, obj)))
         {
             pendingDestroys.Add(obj);
         }
@@ -633,7 +639,7 @@ public static class Engine
                 break;
             case Component c:
                 DestroyComponent(c, true);
-                c.m_GameObject.m_Components.Remove(c);
+                c.m_GameObject.m_Components.RemoveAll(x => ReferenceEquals(x, c));
                 break;
             default:
                 Send(o, "OnDisable");
@@ -694,7 +700,7 @@ public static class Engine
 
     private static void MarkDestroyed(List<GameObject> tree)
     {
-        HashSet<GameObject> set = new HashSet<GameObject>(tree);
+        HashSet<object> set = new HashSet<object>(tree, ReferenceEqualityComparer.Instance);
         foreach (GameObject g in tree)
         {
             g.m_Destroyed = true;
@@ -705,7 +711,7 @@ public static class Engine
             Transform p = g.transform.m_Parent;
             if (p is not null && !set.Contains(p.m_GameObject))
             {
-                p.m_Children.Remove(g.transform);
+                p.m_Children.RemoveAll(t => ReferenceEquals(t, g.transform));
                 g.transform.m_Parent = null;
             }
         }

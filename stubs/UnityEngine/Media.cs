@@ -95,6 +95,7 @@ public class AudioSource : Behaviour
     [NonSerialized] private bool playing;
     [NonSerialized] private double playEnd;
     [NonSerialized] private double pausedLeft = -1;
+    [NonSerialized] private AudioClip pausedClip;
     [NonSerialized] private double oneShotEnd;
 
     public bool isPlaying =>
@@ -106,8 +107,7 @@ public class AudioSource : Behaviour
         {
             return;
         }
-        double length = clip.length;
-        double left = pausedLeft >= 0 ? pausedLeft : length;
+        double left = pausedLeft >= 0 && ReferenceEquals(pausedClip, clip) ? pausedLeft : clip.length;
         pausedLeft = -1;
         playing = true;
         playEnd = Engine.time + left;
@@ -125,6 +125,7 @@ public class AudioSource : Behaviour
         if (isPlaying)
         {
             pausedLeft = Math.Max(0, playEnd - Engine.time);
+            pausedClip = clip;
         }
         playing = false;
         oneShotEnd = 0;

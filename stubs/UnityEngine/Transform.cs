@@ -136,7 +136,7 @@ public class Transform : Component, IEnumerable
         Vector3 wp = position, ws = lossyScale;
         Quaternion wr = rotation;
         bool wasActive = m_GameObject.activeInHierarchy;
-        m_Parent?.m_Children.Remove(this);
+        m_Parent?.m_Children.RemoveAll(t => ReferenceEquals(t, this));
         m_Parent = p;
         p?.m_Children.Add(this);
         if (worldPositionStays)
