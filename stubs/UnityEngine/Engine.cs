@@ -173,7 +173,7 @@ public static class Engine
         {
             string line = c switch
             {
-                UI.Text t when t.enabled && !string.IsNullOrWhiteSpace(t.text) => (t.text ?? "").Replace("\n", "\n" + indent),
+                UI.Text t when t.enabled && !string.IsNullOrWhiteSpace(t.text) => go.name + ": " + t.text.Replace("\n", "\n" + indent),
                 UI.Button b when b.enabled => "[" + go.name + "]" + (b.interactable ? "" : " [locked]"),
                 UI.Slider s when s.enabled => go.name + ": " + s.value.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture),
                 UI.Image i when i.enabled && i.fillAmount < 1f =>
