@@ -34,6 +34,12 @@ public class CreatureTests
         Engine.Run(0.6f);
         Assert.False(player.isJumping);
         Assert.Equal(start.y, player.transform.position.y, 1);
+
+        // The ground is looked for raycastLength below: higher up there is no jump.
+        player.transform.position = start + new Vector3(1, 3, 1);
+        Input.PressButton("Jump");
+        Engine.Step();
+        Assert.False(player.isJumping);
     }
 
     [Fact]
@@ -140,6 +146,12 @@ public class CreatureTests
 
         Assert.True(Play.Shown("ScreenLose"));
         Assert.Contains(Engine.log, l => l.Contains("LoseSurvivleHP"));
+
+        // The animals the reload destroys drop nothing.
+        Play.Click("Restart");
+        Engine.Step();
+        Assert.Equal(100, Play.Controller<AnimalController>().currentPlayer.GetComponent<DmgTaker>().currentHP);
+        Assert.Null(GameObject.Find("Meat(Clone)"));
     }
 
     [Fact]
@@ -170,6 +182,15 @@ public class CreatureTests
         Assert.Equal(120, hp.maxHP);
         Assert.Equal(5, Play.Controller<GoldController>().gold);
         Assert.Equal("20", Play.Find<UnityEngine.UI.Text>("HPCost").text);
+        Play.Controller<GoldController>().gold = 100;
+        Play.Click("UpgradeHP");
+        Play.Click("UpgradeHP");
+        Assert.Equal("maxed", Play.Find<UnityEngine.UI.Text>("HPCost").text);
+        Assert.False(Play.Find<UnityEngine.UI.Button>("UpgradeHP").interactable);
+        hp.UpgradeStat();
+        Assert.Contains("Stat already maxed out!", Engine.log);
+        Assert.Equal(160, hp.maxHP);
+
         hp.ClearStat();
         Assert.Equal(100, hp.maxHP);
         Assert.Equal(0, PlayerPrefs.GetInt("hp_Wolf"));
@@ -245,12 +266,17 @@ public class CreatureTests
         Player player = Play.Level();
         PullController pull = Play.Controller<PullController>();
         Transform[] spawned = pull.CurrentNPCs.Where(t => t != null).ToArray();
-        Assert.NotEmpty(spawned);
+        Bounds forest = Play.Find<Collider>("Forest").bounds;
+        Bounds lake = Play.Find<Collider>("Lake").bounds;
+        Assert.DoesNotContain(spawned, t => lake.Contains(new Vector3(t.position.x, lake.center.y, t.position.z)));
+        Assert.Contains(spawned, t => t.name == "Stag(Clone)");
         // Those that joined the player's squad may since have been teleported near it.
         foreach (Transform npc in spawned.Where(t => t.GetComponent<SquadMember>() == null))
         {
             Assert.Equal(0, npc.position.y, 1);
             Assert.False(pull.deadZone.bounds.Contains(npc.position));
+            Assert.Equal("Rabbit(Clone)", npc.name);
+            Assert.True(forest.Contains(npc.position));
         }
 
         Engine.Run(3);

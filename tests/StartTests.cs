@@ -75,6 +75,9 @@ public class StartTests
         DataController data = Play.Controller<DataController>();
         data.Load(AnimalController.EntityTypes.Wolf, DataController.location.HILLS, DataController.mode.MISSION);
         data.levelUnloced = 1;
+        data.Load(AnimalController.EntityTypes.Deer, DataController.location.SAVANNA, DataController.mode.MISSION);
+        Assert.Equal(0, data.levelUnloced);
+        data.Load(AnimalController.EntityTypes.Wolf, DataController.location.HILLS, DataController.mode.MISSION);
         Play.Click("Play");
         Play.Click("HILLS");
         Play.Click("Wolf");
@@ -109,6 +112,19 @@ public class StartTests
         Play.Click("NextMission");
         Engine.Run(0.5f);
         Assert.IsType<TaskKill>(Play.Controller<MissionController>().currentMission.currentTask);
+    }
+
+    [Fact]
+    public void KillTaskCountsOnlyItsTypes()
+    {
+        Player player = Play.Level(DataController.mode.MISSION, 1);
+        DmgDealer dealer = player.GetComponent<DmgDealer>();
+        GameObject.Find("WildDeer").GetComponent<DmgTaker>().TakeDMG(100, dealer);
+        Assert.Equal(0, Play.Controller<MissionController>().currentMission.currentTask.progress);
+        GameObject.Find("Boar").GetComponent<DmgTaker>().TakeDMG(100, dealer);
+        Engine.Step();
+        Assert.True(Play.Shown("ScreenVictory"));
+        Assert.Equal(80, Play.Controller<GoldController>().gold);
     }
 
     [Fact]
@@ -163,6 +179,8 @@ public class StartTests
         Play.Find<Cheats>("Cheats").SetPlayerSpeed(1.5f);
         Assert.Equal(baseForce * 1.5f, player.movementForce);
 
+        Play.Click("ToFinish");
+        Assert.Equal(new Vector3(0, 0.5f, 0), player.transform.position);
         player.transform.position = new Vector3(1.5f, 0.5f, 0);
         Engine.Run(0.2f);
         Play.Click("Eat");

@@ -190,7 +190,9 @@ public static class Scenes
         pull.pullUpdateTime = 2;
         pull.squadLeader = player.GetComponent<SquadLeader>();
         pull.limits.Add(new LimitAnimal { type = AnimalController.EntityTypes.Rabbit, amount = 20 });
+        pull.limits.Add(new LimitAnimal { type = AnimalController.EntityTypes.Deer, amount = 4 });
         pull.animalsSetttings.Add(new AnimalType { type = AnimalController.EntityTypes.Rabbit, animal = Prefab(MakeAnimal("Rabbit", AnimalController.EntityTypes.Rabbit, DmgTaker.Type.neutral, false)) });
+        pull.animalsSetttings.Add(new AnimalType { type = AnimalController.EntityTypes.Deer, animal = Prefab(MakeAnimal("Stag", AnimalController.EntityTypes.Deer, DmgTaker.Type.neutral, false)) });
 
         // The missions: eat then reach the hill top; kill a boar; pick up the coin.
         Transform finish = Make("Finish").transform;
