@@ -1,4 +1,4 @@
-// Stand-in for the RCC (Realistic Car Controller) asset's car camera: only the follow distance and height the game sets.
+// Stand-in for a car-camera asset: only the follow distance and height that the game sets.
 using UnityEngine;
 
 public class RCCCarCamera : MonoBehaviour

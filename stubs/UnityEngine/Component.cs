@@ -64,7 +64,6 @@ public class Behaviour : Component
         }
     }
 
-    public bool isActiveAndEnabled => m_Enabled && m_GameObject is not null && m_GameObject.activeInHierarchy;
 }
 
 public class MonoBehaviour : Behaviour

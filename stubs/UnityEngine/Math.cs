@@ -250,12 +250,6 @@ public struct Quaternion : IEquatable<Quaternion>
             (float)(a.w * wa + b.w * wb)));
     }
 
-    public static float Angle(Quaternion a, Quaternion b)
-    {
-        float d = Math.Min(Math.Abs(Dot(Normalize(a), Normalize(b))), 1f);
-        return d > 0.999999f ? 0f : (float)Math.Acos(d) * 2f * Mathf.Rad2Deg;
-    }
-
     public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(
         a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
         a.w * b.y + a.y * b.w + a.z * b.x - a.x * b.z,
@@ -342,10 +336,7 @@ public struct Color : IEquatable<Color>
     public static Color black => new Color(0f, 0f, 0f);
     public static Color red => new Color(1f, 0f, 0f);
     public static Color green => new Color(0f, 1f, 0f);
-    public static Color blue => new Color(0f, 0f, 1f);
     public static Color yellow => new Color(1f, 0.92156863f, 0.015686275f);
-    public static Color cyan => new Color(0f, 1f, 1f);
-    public static Color gray => new Color(0.5f, 0.5f, 0.5f);
     public static Color clear => new Color(0f, 0f, 0f, 0f);
 
     public static bool operator ==(Color x, Color y) => x.Equals(y);

@@ -51,21 +51,16 @@ public class Sprite : Object
     }
 }
 
-/// <summary>Keeps parameters in dictionaries; triggers stay set until reset.</summary>
+/// <summary>Keeps parameters in dictionaries.</summary>
 public class Animator : Behaviour
 {
     private readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
     private readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-    private readonly HashSet<string> triggers = new HashSet<string>();
 
     public void SetBool(string name, bool value) => bools[name] = value;
     public bool GetBool(string name) => bools.TryGetValue(name, out bool v) && v;
     public void SetFloat(string name, float value) => floats[name] = value;
     public float GetFloat(string name) => floats.TryGetValue(name, out float v) ? v : 0f;
-    public void SetTrigger(string name) => triggers.Add(name);
-
-    /// <summary>Host-side check: was the trigger set (and not reset)?</summary>
-    public bool IsTriggerSet(string name) => triggers.Contains(name);
 }
 
 public sealed class AudioClip : Object

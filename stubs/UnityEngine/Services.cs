@@ -71,7 +71,6 @@ public static class Application
 
     /// <summary>The current scene's build index.</summary>
     public static int loadedLevel => Engine.currentScene;
-    public static string loadedLevelName => Engine.SceneName(Engine.currentScene);
 
     public static void LoadLevel(int index) => Engine.LoadScene(index, index.ToString(CultureInfo.InvariantCulture));
     public static void LoadLevel(string name) => Engine.LoadScene(name);
