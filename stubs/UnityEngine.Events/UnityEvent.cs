@@ -6,17 +6,12 @@ namespace UnityEngine.Events;
 
 public delegate void UnityAction();
 
-public delegate void UnityAction<T0>(T0 arg0);
-
 [Serializable]
 public class UnityEvent
 {
     [NonSerialized] private List<UnityAction> calls = new List<UnityAction>();
 
     public void AddListener(UnityAction call) => calls.Add(call);
-    public void RemoveListener(UnityAction call) => calls.Remove(call);
-    public void RemoveAllListeners() => calls.Clear();
-    public int GetPersistentEventCount() => 0;
 
     /// <summary>Calls the listeners in the order they were added (on a snapshot).</summary>
     public void Invoke()
@@ -24,25 +19,6 @@ public class UnityEvent
         foreach (UnityAction call in calls.ToArray())
         {
             call();
-        }
-    }
-}
-
-[Serializable]
-public class UnityEvent<T0>
-{
-    [NonSerialized] private List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
-
-    public void AddListener(UnityAction<T0> call) => calls.Add(call);
-    public void RemoveListener(UnityAction<T0> call) => calls.Remove(call);
-    public void RemoveAllListeners() => calls.Clear();
-    public int GetPersistentEventCount() => 0;
-
-    public void Invoke(T0 arg0)
-    {
-        foreach (UnityAction<T0> call in calls.ToArray())
-        {
-            call(arg0);
         }
     }
 }

@@ -45,85 +45,27 @@ public class Button : Selectable
     public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
 }
 
-/// <summary>value is clamped to minValue..maxValue (default 0..1); a change calls onValueChanged.</summary>
+/// <summary>value is clamped to 0..1.</summary>
 public class Slider : Selectable
 {
-    [Serializable]
-    public class SliderEvent : UnityEvent<float>
-    {
-    }
-
     private float m_Value;
-    private float m_MinValue;
-    private float m_MaxValue = 1f;
-
-    public SliderEvent onValueChanged { get; set; } = new SliderEvent();
-
-    public float minValue
-    {
-        get => m_MinValue;
-        set
-        {
-            m_MinValue = value;
-            this.value = m_Value;
-        }
-    }
-
-    public float maxValue
-    {
-        get => m_MaxValue;
-        set
-        {
-            m_MaxValue = value;
-            this.value = m_Value;
-        }
-    }
 
     public float value
     {
         get => m_Value;
-        set
-        {
-            float v = Mathf.Clamp(value, Math.Min(m_MinValue, m_MaxValue), Math.Max(m_MinValue, m_MaxValue));
-            if (v != m_Value)
-            {
-                m_Value = v;
-                onValueChanged.Invoke(v);
-            }
-        }
+        set => m_Value = Mathf.Clamp01(value);
     }
 }
 
-/// <summary>value and size in 0..1; a change of value calls onValueChanged.</summary>
+/// <summary>value is clamped to 0..1.</summary>
 public class Scrollbar : Selectable
 {
-    [Serializable]
-    public class ScrollEvent : UnityEvent<float>
-    {
-    }
-
     private float m_Value;
-    private float m_Size = 0.2f;
-
-    public ScrollEvent onValueChanged { get; set; } = new ScrollEvent();
 
     public float value
     {
         get => m_Value;
-        set
-        {
-            float v = Mathf.Clamp01(value);
-            if (v != m_Value)
-            {
-                m_Value = v;
-                onValueChanged.Invoke(v);
-            }
-        }
-    }
-
-    public float size
-    {
-        get => m_Size;
-        set => m_Size = Mathf.Clamp01(value);
+        set => m_Value = Mathf.Clamp01(value);
     }
 }
+
