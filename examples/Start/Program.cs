@@ -7,8 +7,9 @@ using UnityEngine.UI;
 
 static class Program
 {
-    static void Main()
+    static void Main(string[] args)
     {
+        Debug.isDebugBuild = Array.IndexOf(args, "--development") >= 0;
         Engine.onLog = Console.WriteLine;
         PlayerPrefs.filePath = "game.prefs";
         Scenes.Register();
