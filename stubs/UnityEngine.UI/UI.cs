@@ -13,7 +13,6 @@ public class Graphic : UIBehaviour
 public class Text : Graphic
 {
     public string text { get; set; } = "";
-    public int fontSize { get; set; } = 14;
 }
 
 public class Image : Graphic

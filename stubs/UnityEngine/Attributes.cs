@@ -80,9 +80,6 @@ public sealed class RequireComponent : Attribute
 [AttributeUsage(AttributeTargets.Class)]
 public sealed class CreateAssetMenuAttribute : Attribute
 {
-    public string menuName { get; set; }
-    public string fileName { get; set; }
-    public int order { get; set; }
 }
 
 [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]

@@ -98,7 +98,6 @@ public class MonoBehaviour : Behaviour
     public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(this, c => c.m_Root == routine && routine != null);
     public void StopCoroutine(Coroutine routine) => Engine.StopCoroutines(this, c => c == routine);
     public void StopCoroutine(string methodName) => Engine.StopCoroutines(this, c => c.m_MethodName == methodName);
-    public void StopAllCoroutines() => Engine.StopCoroutines(this, c => true);
 
     // ---- Invoke ----
 

@@ -17,7 +17,7 @@ public static class Engine
     /// <summary>Game time per frame before Time.timeScale (seconds).</summary>
     public static float frameTime = 0.02f;
 
-    /// <summary>Every Debug.Log/LogWarning/LogError line (warnings and errors prefixed "Warning: "/"Error: ").</summary>
+    /// <summary>Every Debug.Log/LogError line (errors prefixed "Error: ").</summary>
     public static List<string> log = new List<string>();
 
     /// <summary>Called with each log line, so the host can print it.</summary>
@@ -238,7 +238,7 @@ public static class Engine
         List<GameObject> old = new List<GameObject>();
         foreach (GameObject go in objects.ToArray())
         {
-            if (!go.m_Destroyed && go.transform.m_Parent is null && !go.m_DontDestroy && !go.m_Prefab)
+            if (!go.m_Destroyed && go.transform.m_Parent is null && !go.m_Prefab)
             {
                 CollectTree(go, old);
             }

@@ -9,7 +9,6 @@ public sealed class GameObject : Object
     [NonSerialized] internal readonly List<Component> m_Components = new List<Component>();
     [NonSerialized] internal bool m_ActiveSelf = true;
     [NonSerialized] internal bool m_Prefab;
-    [NonSerialized] internal bool m_DontDestroy;
     private string m_Tag = "Untagged";
 
     public GameObject() : this("New Game Object")

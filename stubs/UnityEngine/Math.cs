@@ -90,13 +90,6 @@ public struct Vector3 : IEquatable<Vector3>
         return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
     }
 
-    public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
-    {
-        Vector3 d = target - current;
-        float m = d.magnitude;
-        return m <= maxDistanceDelta || m == 0f ? target : current + d / m * maxDistanceDelta;
-    }
-
     public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
     public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
     public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
@@ -291,9 +284,6 @@ public static class Mathf
 
     public static float Repeat(float t, float length) => Clamp(t - (float)Math.Floor(t / length) * length, 0f, length);
 
-    public static float MoveTowards(float current, float target, float maxDelta) =>
-        Math.Abs(target - current) <= maxDelta ? target : current + Sign(target - current) * maxDelta;
-
     public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
     public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
     public static float Clamp01(float v) => Clamp(v, 0f, 1f);
@@ -305,16 +295,7 @@ public static class Mathf
     public static int Max(int a, int b) => a > b ? a : b;
     public static float Sqrt(float f) => (float)Math.Sqrt(f);
     public static float Sin(float f) => (float)Math.Sin(f);
-    public static float Cos(float f) => (float)Math.Cos(f);
     public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
-    public static float Sign(float f) => f >= 0f ? 1f : -1f;
-    public static float Round(float f) => (float)Math.Round(f, MidpointRounding.ToEven);
-    public static int RoundToInt(float f) => (int)Math.Round(f, MidpointRounding.ToEven);
-    public static int FloorToInt(float f) => (int)Math.Floor(f);
-    public static int CeilToInt(float f) => (int)Math.Ceiling(f);
-
-    public static bool Approximately(float a, float b) =>
-        Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), float.Epsilon * 8f);
 }
 
 public struct Color : IEquatable<Color>
@@ -404,21 +385,6 @@ public struct LayerMask
 
     public static implicit operator int(LayerMask m) => m.mask;
     public static implicit operator LayerMask(int v) => new LayerMask { mask = v };
-
-    private static readonly string[] builtIn = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI" };
-
-    /// <summary>Unity's built-in layers; other names give -1.</summary>
-    public static int NameToLayer(string layerName) => Array.IndexOf(builtIn, layerName);
-
-    public static int GetMask(params string[] layerNames)
-    {
-        int m = 0;
-        foreach (string n in layerNames)
-        {
-            m |= NameToLayer(n) >= 0 ? 1 << NameToLayer(n) : 0;
-        }
-        return m;
-    }
 }
 
 public struct Bounds
@@ -452,8 +418,6 @@ public struct Bounds
 
     public Vector3 ClosestPoint(Vector3 p) => Vector3.Max(min, Vector3.Min(max, p));
     public float SqrDistance(Vector3 p) => (ClosestPoint(p) - p).sqrMagnitude;
-    public bool IntersectRay(Ray ray) => RayBox(ray, out _, out _, out _);
-    public bool IntersectRay(Ray ray, out float distance) => RayBox(ray, out distance, out _, out _);
 
     /// <summary>Slab test: distance to the entry point (0 from inside) and the normal of the face entered.</summary>
     internal bool RayBox(Ray ray, out float distance, out Vector3 normal, out bool startsInside)

@@ -7,7 +7,6 @@ namespace UnityEngine;
 
 public class Camera : Behaviour
 {
-    public float fieldOfView { get; set; } = 60f;
     public float[] layerCullDistances { get; set; } = new float[32];
 
     /// <summary>The first live, enabled camera on an object tagged "MainCamera".</summary>
@@ -60,7 +59,6 @@ public class Animator : Behaviour
     public void SetBool(string name, bool value) => bools[name] = value;
     public bool GetBool(string name) => bools.TryGetValue(name, out bool v) && v;
     public void SetFloat(string name, float value) => floats[name] = value;
-    public float GetFloat(string name) => floats.TryGetValue(name, out float v) ? v : 0f;
 }
 
 public sealed class AudioClip : Object
@@ -85,7 +83,6 @@ public class AudioSource : Behaviour
 {
     public AudioClip clip { get; set; }
     public bool loop { get; set; }
-    public float volume { get; set; } = 1f;
 
     [NonSerialized] private bool playing;
     [NonSerialized] private double playEnd;
@@ -149,6 +146,4 @@ public static class Gizmos
     public static void DrawLine(Vector3 from, Vector3 to) => Add("DrawLine", from, to);
     public static void DrawSphere(Vector3 center, float radius) => Add("DrawSphere", center, radius);
     public static void DrawWireSphere(Vector3 center, float radius) => Add("DrawWireSphere", center, radius);
-    public static void DrawCube(Vector3 center, Vector3 size) => Add("DrawCube", center, size);
-    public static void DrawWireCube(Vector3 center, Vector3 size) => Add("DrawWireCube", center, size);
 }

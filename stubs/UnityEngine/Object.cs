@@ -20,8 +20,6 @@ public class Object
         set => m_Name = value ?? "";
     }
 
-    public int GetInstanceID() => instanceId;
-
     private static bool IsAlive(Object o) => !ReferenceEquals(o, null) && !o.m_Destroyed;
 
     public static bool operator ==(Object a, Object b)
@@ -76,15 +74,6 @@ public class Object
 
     public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
     public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) => Engine.DestroyNow(obj);
-
-    public static void DontDestroyOnLoad(Object target)
-    {
-        GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-        if (go != null)
-        {
-            go.transform.root.gameObject.m_DontDestroy = true;
-        }
-    }
 
     // ---- Find ----
 

@@ -75,8 +75,6 @@ public class Rigidbody : Component
         set => m_Velocity = value;
     }
 
-    public bool useGravity { get; set; } = true;
-
     /// <summary>Turning kinematic on zeroes the velocity.</summary>
     public bool isKinematic
     {
@@ -112,7 +110,6 @@ public class Collision
 
 public static class Physics
 {
-    public const int IgnoreRaycastLayer = 4;
     public const int DefaultRaycastLayers = -5;
     public const int AllLayers = -1;
 

@@ -28,12 +28,11 @@ public static class Input
 
     public static void SetAxis(string axisName, float value) => axes[axisName] = value;
 
-    /// <summary>GetButtonDown (and GetButton) are true for this button during the next frame only.</summary>
+    /// <summary>GetButtonDown is true for this button during the next frame only.</summary>
     public static void PressButton(string buttonName) => pressed.Add(buttonName);
 
     public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out float v) ? v : 0f;
     public static bool GetButtonDown(string buttonName) => down.Contains(buttonName);
-    public static bool GetButton(string buttonName) => down.Contains(buttonName);
 
     internal static void BeginFrame()
     {
@@ -51,7 +50,7 @@ public static class Input
     }
 }
 
-/// <summary>Writes to Engine.log (and Engine.onLog); warnings and errors carry a "Warning: " / "Error: " prefix.</summary>
+/// <summary>Writes to Engine.log (and Engine.onLog); errors carry an "Error: " prefix.</summary>
 public static class Debug
 {
     public static bool isDebugBuild { get; set; }
@@ -59,9 +58,7 @@ public static class Debug
     private static string Text(object message) => message == null ? "Null" : Convert.ToString(message, CultureInfo.InvariantCulture);
 
     public static void Log(object message) => Engine.Write(Text(message));
-    public static void LogWarning(object message) => Engine.Write("Warning: " + Text(message));
     public static void LogError(object message) => Engine.Write("Error: " + Text(message));
-    public static void LogFormat(string format, params object[] args) => Log(string.Format(CultureInfo.InvariantCulture, format, args));
     public static void LogException(Exception exception) => Engine.LogException(exception);
 }
 
@@ -75,7 +72,6 @@ public static class Application
     public static void LoadLevel(int index) => Engine.LoadScene(index, index.ToString(CultureInfo.InvariantCulture));
     public static void LoadLevel(string name) => Engine.LoadScene(name);
     public static void OpenURL(string url) => Debug.Log("OpenURL " + url);
-    public static void Quit() => Debug.Log("Application.Quit");
 }
 
 /// <summary>Typed key/value store in memory; with filePath set it is loaded from and written through to that file.</summary>
@@ -102,17 +98,9 @@ public static class PlayerPrefs
     public static void SetString(string key, string value) => Set(key, value ?? "");
     public static int GetInt(string key) => GetInt(key, 0);
     public static int GetInt(string key, int defaultValue) => values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
-    public static float GetFloat(string key) => GetFloat(key, 0f);
-    public static float GetFloat(string key, float defaultValue) => values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
     public static string GetString(string key) => GetString(key, "");
     public static string GetString(string key, string defaultValue) => values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
     public static bool HasKey(string key) => values.ContainsKey(key);
-
-    public static void DeleteKey(string key)
-    {
-        values.Remove(key);
-        Save();
-    }
 
     public static void DeleteAll()
     {

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: Transform (hierarchy, local/world pose) and RectTransform.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine;
@@ -11,7 +10,7 @@ public enum Space
     Self
 }
 
-public class Transform : Component, IEnumerable
+public class Transform : Component
 {
     [NonSerialized] internal Transform m_Parent;
     [NonSerialized] internal List<Transform> m_Children = new List<Transform>();
@@ -198,8 +197,6 @@ public class Transform : Component, IEnumerable
             c.SetParent(null, true);
         }
     }
-
-    public IEnumerator GetEnumerator() => m_Children.ToArray().GetEnumerator();
 
     // ---- Movement ----
 
