@@ -27,6 +27,7 @@ public class ManipulatorScrollbar : MonoBehaviour, IPointerUpHandler, IPointerDo
   public void OnPointerUp( PointerEventData eventData ) {
     pressed = false;
     GetComponent<Scrollbar>().value = .5f;
+    value = 0.5f;
   }
 
   private void OnEnable() {

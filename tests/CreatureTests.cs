@@ -80,7 +80,14 @@ public class CreatureTests
     public void HungerAtZeroLosesTheGame()
     {
         Player player = Play.Level();
-        player.GetComponent<Hunger>().currentValue = 1;
+        Hunger hunger = player.GetComponent<Hunger>();
+        // Disabled and enabled again, it still drains 1 every 2 seconds.
+        hunger.enabled = false;
+        hunger.enabled = true;
+        int before = hunger.currentValue;
+        Engine.Run(4.1f);
+        Assert.Equal(before - 2, hunger.currentValue);
+        hunger.currentValue = 1;
         Engine.Run(2.5f);
 
         Assert.True(Play.Shown("ScreenLose"));
@@ -96,8 +103,11 @@ public class CreatureTests
         DmgTaker deerHP = deer.GetComponent<DmgTaker>();
         deer.transform.position = player.transform.position + new Vector3(0, 0, 1.5f);
         Engine.Step(2);
+        DmgDealer dealer = player.GetComponent<DmgDealer>();
+        Assert.Contains(deerHP, dealer.dmgTakers);
         deer.transform.position = player.transform.position + new Vector3(0, 0, -3);
         Engine.Step();
+        Assert.DoesNotContain(deerHP, dealer.dmgTakers);
         Play.Click("Attack");
         Assert.Equal(40, deerHP.currentHP);
 
@@ -135,6 +145,15 @@ public class CreatureTests
         boar.GetComponent<DmgTaker>().TakeDMG(1, dealer);
         Engine.Run(5);
         Assert.True(player.GetComponent<DmgTaker>().currentHP < 100);
+
+        // A hit squad member's mates turn on the attacker.
+        SquadLeader squad = player.GetComponent<SquadLeader>();
+        NPC guard = Object.Instantiate(Boar()).GetComponent<NPC>();
+        NPC mate = Object.Instantiate(Boar()).GetComponent<NPC>();
+        squad.addMemberToSquad(guard);
+        squad.addMemberToSquad(mate);
+        guard.GetComponent<DmgTaker>().TakeDMG(1, Boar().GetComponent<DmgDealer>());
+        Assert.Equal(Boar().GetComponent<DmgTaker>(), mate.GetComponent<DmgDealer>().currentTarget);
     }
 
     [Fact]
@@ -165,6 +184,14 @@ public class CreatureTests
         Assert.Equal(10, experience.currentExp);
         Assert.Equal("2", Play.Find<UnityEngine.UI.Text>("Level").text);
         Assert.Equal(1, PlayerPrefs.GetInt("lvl_Wolf"));
+        Assert.Equal(10, PlayerPrefs.GetInt("exp_Wolf"));
+
+        // On the last listed level the experience rolls over and the level stays.
+        experience.currentExp = 60;
+        experience.currentExp = 100;
+        experience.currentExp = 150;
+        Assert.Equal(3, experience.currentLvl);
+        Assert.Equal(3, PlayerPrefs.GetInt("lvl_Wolf"));
     }
 
     [Fact]
@@ -194,6 +221,18 @@ public class CreatureTests
         hp.ClearStat();
         Assert.Equal(100, hp.maxHP);
         Assert.Equal(0, PlayerPrefs.GetInt("hp_Wolf"));
+
+        // Hunger and thirst reach the top with no stats screen to show it.
+        Play.Controller<GUIController>().FindScreen<ScreenStats>().transform.parent = null;
+        Play.Controller<GoldController>().gold = 1000;
+        foreach (Parameter stat in new Parameter[] { player.GetComponent<Hunger>(), player.GetComponent<Thirst>() })
+        {
+            for (int i = 0; i < 3; i++)
+            {
+                stat.UpgradeStat();
+            }
+            Assert.Equal(160, stat.maxValue);
+        }
     }
 
     [Fact]
@@ -256,6 +295,15 @@ public class CreatureTests
         Engine.Run(1.1f);
 
         Assert.True(Vector3.Distance(member.transform.position, player.transform.position) <= 21);
+
+        // With no ground near the player the search gives up.
+        PullController pull = Play.Controller<PullController>();
+        LayerMask ground = pull.groundLayer;
+        pull.groundLayer = 0;
+        System.Threading.Tasks.Task<Vector3> search = System.Threading.Tasks.Task.Run(squad.findRandomPositionNearThePlayer);
+        Assert.True(search.Wait(5000));
+        Assert.Equal(Vector3.zero, search.Result);
+        pull.groundLayer = ground;
         member.label = "Buddy";
         Assert.Equal("Buddy", member.textIndicator.text);
     }
@@ -286,6 +334,12 @@ public class CreatureTests
         Engine.Run(2.1f);
         Assert.True(spawned[0] == null);
         Assert.Equal(spawned.Length, pull.CurrentNPCs.Count(t => t != null));
+
+        // With no ground near the player the pool gives up and spawns nothing.
+        int count = pull.CurrentNPCs.Count;
+        pull.groundLayer = 0;
+        Assert.True(System.Threading.Tasks.Task.Run(() => pull.Spawn(AnimalController.EntityTypes.Rabbit)).Wait(5000));
+        Assert.Equal(count, pull.CurrentNPCs.Count);
     }
 
     [Fact]
@@ -330,5 +384,8 @@ public class CreatureTests
         Assert.True(steps.isPlaying);
         sound.StopLoopedSound(AnimalController.EntityTypes.Deer, SoundController.npsSoundType.walking);
         Assert.False(steps.isPlaying);
+        sound.PlayMonoSoundForNPC(AnimalController.EntityTypes.Deer, SoundController.npsSoundType.walking, true);
+        Assert.Single(sound.loopedSourcesForActions);
+        Assert.True(steps.isPlaying);
     }
 }

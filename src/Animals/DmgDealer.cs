@@ -96,7 +96,8 @@ namespace Animals
 
         void OnTriggerExit(Collider other)
         {
-            if (attackZone.bounds.Intersects(other.bounds))
+            // Takes the collider off the lists only once it no longer overlaps attackZone.
+            if (!attackZone.bounds.Intersects(other.bounds))
             {
                 if (other.GetComponent<DmgDealer>() && dmgDealers.Contains(other.GetComponent<DmgDealer>()))
                 {

@@ -263,7 +263,7 @@ namespace Animals
                             NPC mnpc = m.GetComponent<NPC>();
                             if (md)
                             {
-                                md = dmgDealer;
+                                md.currentTarget = enemyDT;
                                 mnpc.currentBehaivorType = NPC.behaviorType.attack;
                             }
                         }

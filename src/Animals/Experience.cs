@@ -23,7 +23,7 @@ namespace Animals
 
         /// <summary>
         /// Setting the level saves it and refreshes the level text, shown one-based, but only on a
-        /// Player. The bound is tested on the old level, so the value is stored as given.
+        /// Player. A level with no entry in expToReach is not stored.
         /// </summary>
         public int currentLvl
         {
@@ -34,7 +34,7 @@ namespace Animals
             }
             set
             {
-                if (_currentLvl < expToReach.Count)
+                if (value < expToReach.Count)
                 {
                     PlayerPrefs.SetInt(PrefsLvl, value);
                     _currentLvl = value;
@@ -69,7 +69,8 @@ namespace Animals
             }
             // Experience at or above the threshold rolls over: the remainder is kept and the level
             // rises. Example: 120 with a threshold of 100 gives level +1 and 20 exp. Only one
-            // level is gained per set. The leftover is neither saved nor displayed on that path.
+            // level is gained per set. The leftover is saved but not displayed on that path; on the
+            // last listed level the level stays and the experience still rolls over.
             set
             {
                 if (currentLvl < expToReach.Count)
@@ -77,6 +78,7 @@ namespace Animals
                     if (value >= ExpToReachLevel)
                     {
                         _currentExp = value - ExpToReachLevel;
+                        PlayerPrefs.SetInt(PrefsExp, _currentExp);
                         currentLvl++;
                         // Indexes expToReach with the new level, so the list needs an entry for
                         // every level that can be reached.

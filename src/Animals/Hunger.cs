@@ -66,7 +66,7 @@ namespace Animals
 
         /// <summary>
         /// Refreshes the hunger upgrade UI, only for the current player. A costValue of -1 means
-        /// fully upgraded. screenStats is dereferenced on that path without a null check.
+        /// fully upgraded. Without a stats screen nothing is shown.
         /// </summary>
         void UpdateDataOfUpgradeCost()
         {
@@ -79,7 +79,7 @@ namespace Animals
                 {
                     Debug.Log(2);
                     ScreenStats screenStats =  MainController.instance.GetController<GUIController>().FindScreen<ScreenStats>() as ScreenStats;
-                    if (costValue==-1)
+                    if (costValue==-1 && screenStats)
                     {
                         if (screenStats.upgradeHungerCost != null)
                         {

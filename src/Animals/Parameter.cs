@@ -69,7 +69,7 @@ namespace Animals
             currentValue = maxValue;
             TimeToCheck = true;
 
-            StartCoroutine(cr_LowValue());
+            StartCoroutine("cr_LowValue");
 
 
         }
@@ -77,18 +77,18 @@ namespace Animals
         public void OnEnable()
         {
 
-            StartCoroutine(cr_LowValue());
+            StartCoroutine("cr_LowValue");
         }
         public void OnDestroy()
         {
-            StopCoroutine(cr_LowValue());
+            StopCoroutine("cr_LowValue");
 
         }
 
         public void OnDisable()
         {
 
-            StopCoroutine(cr_LowValue());
+            StopCoroutine("cr_LowValue");
         }
 
         /// <summary>

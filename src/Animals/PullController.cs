@@ -144,8 +144,8 @@ namespace Animals
 
         /// <summary>
         /// Retries random points until it spawns, queues, or the ground point leaves the dead zone.
-        /// A point with no ground hit, or one inside the dead zone, repeats the loop, so a fully
-        /// covered area would loop forever.
+        /// A point with no ground hit, or one inside the dead zone, repeats the loop; after ten
+        /// points it gives up and spawns nothing.
         /// </summary>
         public void Spawn(AnimalController.EntityTypes type)
         {
@@ -163,7 +163,7 @@ namespace Animals
             int tryCounter = 0;
             // A ground hit at exactly the world origin counts as a miss, because a RaycastHit that
             // hit nothing has a zero point.
-            while (hitGround.point == Vector3.zero || (deadZone.bounds.Contains(hitGround.point)))
+            while ((hitGround.point == Vector3.zero || (deadZone.bounds.Contains(hitGround.point))) && tryCounter < 10)
             {
                 tryCounter++;
                 pos = player.transform.position + UnityEngine.Random.insideUnitSphere * radiusOfSpawn + Vector3.up * 100;

@@ -68,19 +68,25 @@ namespace Animals
         }
 
         /// <summary>
-        /// Returns the looped source already holding this type and clip; if none matches, a new
-        /// looping AudioSource is added to the main camera and kept in the pool, so each distinct
-        /// type and clip pair costs one component for the rest of the scene.
+        /// Returns the looped source already holding this type and clip, else one of this type whose
+        /// clip StopLoopedSound cleared, which takes the clip; if neither exists, a new looping
+        /// AudioSource is added to the main camera and kept in the pool.
         /// </summary>
         public LoopedSourceForAction getLoopedSourceOfType(npsSoundType soundType, AudioClip sound)
         {
             foreach (var vLoopSource in loopedSourcesForActions)
             {
-                // The clip check means a source whose clip was cleared by StopLoopedSound is never
-                // reused, and the next request for that pair adds another component.
                 if (vLoopSource.soundType.Equals(soundType) && vLoopSource.loopedAudioSource.clip != null 
                     && vLoopSource.loopedAudioSource.clip.Equals(sound))
                 {
+                    return vLoopSource;
+                }
+            }
+            foreach (var vLoopSource in loopedSourcesForActions)
+            {
+                if (vLoopSource.soundType.Equals(soundType) && vLoopSource.loopedAudioSource.clip == null)
+                {
+                    vLoopSource.loopedAudioSource.clip = sound;
                     return vLoopSource;
                 }
             }
@@ -168,8 +174,7 @@ namespace Animals
         }
 
         /// <summary>
-        /// Non-looped sounds are dropped silently when every one-shot source is busy; drink has no
-        /// case here, so the previous clip of the free source is replayed for it.
+        /// Non-looped sounds are dropped silently when every one-shot source is busy.
         /// </summary>
         public void PlayMonoSoundForNPC(AnimalController.EntityTypes entityType, npsSoundType soundType, bool looped)
         {
@@ -201,6 +206,9 @@ namespace Animals
                             break;
                         case npsSoundType.walking:
                             vFreeSource.clip = vGroupSources.steps;
+                            break;
+                        case npsSoundType.drink:
+                            vFreeSource.clip = vGroupSources.drink;
                             break;
                     }
                     vFreeSource.Play();

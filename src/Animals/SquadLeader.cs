@@ -106,8 +106,8 @@ namespace Animals
 
         /// <summary>
         /// Casts down from 100 units above a random point inside the radius onto the ground layer;
-        /// a hit at exactly the origin counts as a miss, and the loop repeats until some ray hits,
-        /// so without any ground below, this never returns.
+        /// a hit at exactly the origin counts as a miss. Up to ten points are tried; with no ground
+        /// below them it returns Vector3.zero, which the distance check reads as no ground found.
         /// </summary>
         public Vector3 findRandomPositionNearThePlayer()
         {
@@ -117,7 +117,7 @@ namespace Animals
             if (vPlayer)
             {
                 RaycastHit vHit = new RaycastHit();
-                while (vHit.point == Vector3.zero)
+                for (int vTry = 0; vTry < 10 && vHit.point == Vector3.zero; vTry++)
                 {
                     Vector3 vTeleportPos = player.transform.position + (UnityEngine.Random.insideUnitSphere * radiusOfTP) + Vector3.up * 100f;
                     Ray vRay = new Ray(vTeleportPos, Vector3.down);

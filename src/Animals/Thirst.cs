@@ -64,7 +64,7 @@ namespace Animals
 
         /// <summary>
         /// Unlike Hunger, this does not check for the current player. A costValue of -1 means fully
-        /// upgraded, and that path uses screenStats without a null check.
+        /// upgraded. Without a stats screen nothing is shown.
         /// </summary>
         void UpdateDataOfUpgradeCost()
         {
@@ -72,7 +72,7 @@ namespace Animals
                 if (a != null)
                 {
                 ScreenStats screenStats = MainController.instance.GetController<GUIController>().FindScreen<ScreenStats>() as ScreenStats;
-                    if (costValue == -1)
+                    if (costValue == -1 && screenStats)
                     {
                         if (screenStats.upgradeWaterCost != null)
                         {
