@@ -237,7 +237,7 @@ namespace Animals
                         if (attackZone.bounds.Intersects (col.bounds)) 
                         {
                             dmgTaker.TakeDMG (maxDmg, this);
-                            StartCoroutine (cr_wait_for_attack_cd ());
+                            StartCoroutine ("cr_wait_for_attack_cd");
                             // One hit per attack, even when several colliders overlap.
                             break;
                         }
@@ -303,10 +303,11 @@ namespace Animals
 
         public void ClearTarget()
         {
-           // Attacking is re-enabled at once, even during a cooldown. The running coroutine still
-           // sets it to true again when it ends.
+           // Attacking is re-enabled at once, even during a cooldown, and the running cooldown is
+           // stopped so that it cannot end a later one early.
            currentTarget = null;
            isCanAttack = true;
+           StopCoroutine("cr_wait_for_attack_cd");
         }
 
         public void OnDestroy()

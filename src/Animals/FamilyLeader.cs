@@ -161,6 +161,7 @@ namespace Animals
             if (possibleFamilyMember)
             {
                 addMemberToSquad(possibleFamilyMember);
+                possibleFamilyMember = null;
             }
         }
 

@@ -95,13 +95,13 @@ namespace Animals
                         // icon.
                         familyMembers[i].container.gameObject.SetActive(true);
                         familyMembers[i].animalIcon.sprite = avatar;
-                        // The "no family" label is only ever hidden here, never shown again, so
-                        // once amount is above zero it stays off even if a later call passes zero.
+                        // The "no family" label is hidden here and shown again when amount is zero.
                         youDontHaveFamilyMembers.enabled = false;
                     }
                     else
                     {
                         familyMembers[i].container.gameObject.SetActive(false);
+                        youDontHaveFamilyMembers.enabled = amount <= 0;
                     }
                     // Names are written to hidden slots too, so a slot shown later already has its
                     // name.
@@ -132,6 +132,7 @@ namespace Animals
                     else
                     {
                         familyChildes[i].container.gameObject.SetActive(false);
+                        youDontHaveFamilyChildes.enabled = amount <= 0;
                     }
                     familyChildes[i].familyName.text = names[i];
                 }

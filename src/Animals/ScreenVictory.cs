@@ -26,10 +26,14 @@ namespace Animals
                 .PlayMonoSoundForGUI(SoundController.gameSoundType.win);
             DataController dc = MainController.instance.GetController<DataController>();
             // With 5 missions, index 4 gives 4 + 1 >= 5, so the last mission hides the next
-            // button. Nothing here shows it again.
+            // button; any other mission shows it again.
             if (dc.currentMission + 1 >= MainController.instance.GetController<MissionController>().missions.Count)
             {
                 nextMissionButton.gameObject.SetActive(false);
+            }
+            else
+            {
+                nextMissionButton.gameObject.SetActive(true);
             }
         }
     }
