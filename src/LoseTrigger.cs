@@ -4,8 +4,6 @@ using UnityEngine.Analytics;
 
 public class LoseTrigger : MonoBehaviour {
 
-    public LoseTrigger() : base() { }
-
     /// <summary>
     /// Any collider tagged Player that enters logs a lose analytics event with the current context,
     /// then shows the lose screen.

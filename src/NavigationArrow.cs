@@ -13,7 +13,7 @@ public class NavigationArrow : Animals.Controller
 			if (_instance == null)
 			{
 				// FindObjectOfType skips inactive objects.
-				_instance = Object.FindObjectOfType<NavigationArrow>();
+				_instance = FindObjectOfType<NavigationArrow>();
 			}
 			return _instance;
 		}
@@ -22,22 +22,22 @@ public class NavigationArrow : Animals.Controller
 	public void StartArrow(Transform target)
 	{
 		targetPos = target;
-		base.gameObject.SetActive(true);
+		gameObject.SetActive(true);
 	}
 
 	public void OffArrow()
 	{
 		targetPos = null;
-		base.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 	}
 
 	private void Update()
 	{
 		if (targetPos != null)
 		{
-			base.transform.LookAt(targetPos);
+			transform.LookAt(targetPos);
 			// Keep only the heading from LookAt; pitch is pinned at -25 degrees and roll at zero.
-			base.transform.rotation = Quaternion.Euler(-25f, base.transform.eulerAngles.y, 0f);
+			transform.rotation = Quaternion.Euler(-25f, transform.eulerAngles.y, 0f);
 		}
 	}
 }

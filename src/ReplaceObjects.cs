@@ -23,7 +23,7 @@ public class ReplaceObjects : MonoBehaviour
             Transform prefabTransform = oldPrefabs[i].transform;
             // Copies keep position and rotation, not scale or name; each is appended last, so the
             // final order matches the old one.
-            GameObject newPrefab = Instantiate(Prefab, prefabTransform.position, prefabTransform.rotation) as GameObject;
+            GameObject newPrefab = Instantiate(Prefab, prefabTransform.position, prefabTransform.rotation);
             newPrefab.transform.parent = transform;
             DestroyImmediate(oldPrefabs[i]);
         }

@@ -167,9 +167,9 @@ namespace Animals
 
                         if(statsScreen.upgradeDmgSlider != null)
                         {
-                            // The casts make this a fraction rather than an integer division:
+                            // The cast makes this a fraction rather than an integer division:
                             // level 3 of 5 gives 0.6.
-                            statsScreen.upgradeDmgSlider.value = (float)currentLVL / (float)valuePerLevel.Count;
+                            statsScreen.upgradeDmgSlider.value = (float)currentLVL / valuePerLevel.Count;
                         }   
 
                         if(statsScreen.currentDmgValue != null)

@@ -97,7 +97,7 @@ namespace Animals
                                 if (screenStats && locController && locController.currentTranslation.ContainsKey(LocalizationKeyExp) && screenStats.expInfo != null && screenStats.expSliderBar != null)
                                 {
                                     screenStats.expInfo.text = locController.currentTranslation[LocalizationKeyExp] + ": " + currentExp.ToString() + "/" + ExpToReachLevel.ToString();
-                                    screenStats.expSliderBar.value = (float)currentExp / (float)ExpToReachLevel;
+                                    screenStats.expSliderBar.value = (float)currentExp / ExpToReachLevel;
                                 }
                             }
                         }

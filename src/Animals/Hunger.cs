@@ -110,7 +110,7 @@ namespace Animals
                         if (screenStats.upgradeHungerSlider != null)
                         {
                             // Upgrade progress as a fraction. Example: 2 of 5 levels gives 0.4.
-                            screenStats.upgradeHungerSlider.value = (float)currentLVL / (float)(valuePerLevel.Count);
+                            screenStats.upgradeHungerSlider.value = (float)currentLVL / valuePerLevel.Count;
                         }
                         if (screenStats.currentHungerValue != null)
                         {

@@ -10,7 +10,7 @@ namespace Animals
     /// </summary>
     public abstract class Parameter : Upgradeble
     {
-        [HeaderAttribute("Parameter options")]
+        [Header("Parameter options")]
         public GUIIndicator indicator;
 
         [HideInInspector]
@@ -31,7 +31,7 @@ namespace Animals
                 _currentValue = value;
                 if (indicator)
                 {
-                    indicator.barValue = (float)value / (float)maxValue;
+                    indicator.barValue = (float)value / maxValue;
                 }
                 // Zero is acted on only after Start sets TimeToCheck, so the initial assignment
                 // cannot trigger a loss.

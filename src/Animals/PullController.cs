@@ -12,7 +12,7 @@ namespace Animals
     /// </summary>
     public class PullController : Controller
     {
-        [HeaderAttribute("PullSetup")]
+        [Header("PullSetup")]
         public LayerMask groundLayer;
         public LayerMask biomeLayer;
         public LayerMask waterLayer;
@@ -39,7 +39,7 @@ namespace Animals
 
         bool timeToCheck;
 
-        [HeaderAttribute("Animals settings")]
+        [Header("Animals settings")]
         public List<AnimalType> animalsSetttings = new List<AnimalType>();
 
         /// <summary>

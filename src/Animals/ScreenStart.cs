@@ -8,7 +8,5 @@ namespace Animals
     /// </summary>
     public class ScreenStart : Screen
     {
-        public ScreenStart() : base() { }
-
     }
 }

@@ -101,7 +101,7 @@ namespace Animals
                         if (screenStats.upgradeWaterSlider != null)
                         {
                             // Upgrade progress as a fraction of all upgrade levels.
-                            screenStats.upgradeWaterSlider.value = (float)currentLVL / (float)(valuePerLevel.Count);
+                            screenStats.upgradeWaterSlider.value = (float)currentLVL / valuePerLevel.Count;
                         }
                         if (screenStats.currentWaterValue != null)
                         {

@@ -9,7 +9,7 @@ namespace Animals
     /// </summary>
     public abstract class Upgradeble : MonoBehaviour
     {
-        [HeaderAttribute("Upgrade params")]
+        [Header("Upgrade params")]
         public string PrefsKey;
         public int currentLVL;
         public List<ValueUpInfo> valuePerLevel = new List<ValueUpInfo>();
