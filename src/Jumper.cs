@@ -30,9 +30,6 @@ public class Jumper : MonoBehaviour
     {
         // Waits 3 or 4 seconds, because the int overload of Random.Range excludes 5.
         yield return new WaitForSeconds(Random.Range(3, 5));
-        Transform origPos = this.transform;
-        float timer = jumpCD;
-        
         // A single-frame nudge scaled by deltaTime, so the rise is tiny and depends on frame rate.
         this.transform.position += Vector3.up * jumpCD * Time.deltaTime;
         // Restarts itself, so the loop runs for as long as the object exists.

@@ -22,9 +22,6 @@ namespace Animals
             set
             {
                 _currentFill = value;
-
-                var guiController = MainController.instance.GetController<GUIController>();
-
                 cdImage.fillAmount = _currentFill;
             }
         }

@@ -40,11 +40,6 @@ namespace Animals
             }
             set
             {
-                var animal = GetComponent<Player>();
-                if (animal != null)
-                {
-                    var gui = MainController.instance.GetController<GUIController>();
-                }
                 _isCanAttack = value;
             }
         }
@@ -65,10 +60,8 @@ namespace Animals
             var mySquadLeader = GetComponent<SquadLeader>();
             var opponentSquadLeader = other.GetComponent<SquadLeader>();
             var mySquadMember = GetComponent<SquadMember>();
-            var opponentSquadMember = other.GetComponent<SquadMember>();
             var opponentNpc = other.GetComponent<NPC>();
             var myNpc = GetComponent<NPC>();
-            var opponentPlayer = other.GetComponent<Player>();
             // Every trigger on this GameObject calls this, including the wider autoTargetZone that
             // Init adds. This axis-aligned bounds test restricts registration to colliders that
             // overlap attackZone.
@@ -208,10 +201,8 @@ namespace Animals
                 DmgTaker dmgTaker = FindClosesedDmgTakerToAttack(dmgTakers);
                 Player player = GetComponent<Player>();
                 NPC npc = GetComponent<NPC>();
-                Decoration decoration = GetComponent<Decoration>();
                 if (dmgTaker != null)
                 {
-                    NPC npcTarget = dmgTaker.GetComponent<NPC> ();
                     currentTarget = dmgTaker;
                     SoundController soundController = MainController.instance.GetController<SoundController>();
                     if (npc != null && soundController != null)

@@ -65,7 +65,6 @@ namespace Animals
             if ((GetComponent<PunchTarget>() == null) || ((GetComponent<PunchTarget>() != null) 
                 && !GetComponent<PunchTarget>().isPunched))
             {
-                NPC isNPC = GetComponent<NPC>();
                 Player isPlayer = GetComponent<Player>();
                 SoundController sc = MainController.instance.GetController<SoundController>();
                 // lastPosition holds the last direction, not a position. The walking loop starts
@@ -108,7 +107,6 @@ namespace Animals
 
                 ResetAnimation();
 
-                NPC isNPC = GetComponent<NPC>();
                 Player isPlayer = GetComponent<Player>();
                 SoundController sc = MainController.instance.GetController<SoundController>();
                 if (isPlayer && sc !=null)

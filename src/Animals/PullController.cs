@@ -84,8 +84,6 @@ namespace Animals
         /// </summary>
         public void SpawnAtStart()
         {
-            int countMobs = 0;
-
             if (SetObjActiveOnLevel.instance != null && PlayerData.GameRegime == GameRegime.Story && PlayerData.missionLevel == 27)
             {
                 limits[0].amount = 40;
@@ -104,7 +102,6 @@ namespace Animals
                 for (int i = limit.amount; i > 0; i--)
                 {
                     StartCoroutine(cr_Spawn(limit.type));
-                    countMobs++;
                 }
             }
             timeToCheck = true;
@@ -127,8 +124,6 @@ namespace Animals
         public Vector3 FindPos(Transform around, float radius)
         {
             var hitGround = new RaycastHit();
-            var hitWater = new RaycastHit();
-            var playerhit = new RaycastHit();
             while (hitGround.point == Vector3.zero)
             {
                 // Casting from 100 units up and 1000 units down finds ground up to 900 units below
@@ -136,8 +131,6 @@ namespace Animals
                 var pos = around.position + UnityEngine.Random.insideUnitSphere * radius + Vector3.up * 100;
                 Ray ray = new Ray(pos, Vector3.down);
                 Physics.Raycast(ray, out hitGround, 1000, groundLayer);
-                Physics.Raycast(ray, out hitWater, 1000, waterLayer);
-                Physics.Raycast(ray, out playerhit, 1000);
             }
             return hitGround.point;
         }
@@ -159,7 +152,6 @@ namespace Animals
             var playerhit = new RaycastHit();
             List<RaycastHit> hits = new List<RaycastHit>();
             Vector3 pos;
-            Vector3 posGround;
             int tryCounter = 0;
             // A ground hit at exactly the world origin counts as a miss, because a RaycastHit that
             // hit nothing has a zero point.
@@ -187,7 +179,6 @@ namespace Animals
                         // it to squadLeader.
                         if (hits.Count == 0)
                         {
-                            posGround = hitGround.point;
                             GameObject npc = findNPCFromAnimalSettings(type);
                             if (npc != null)
                             {
@@ -233,7 +224,6 @@ namespace Animals
                     }
                     if (currentAllowedTypesPerBiome.Contains(type))
                     {
-                        posGround = hitGround.point;
                         GameObject npc = findNPCFromAnimalSettings(type);
                         if (npc != null)
                         {
@@ -276,12 +266,10 @@ namespace Animals
             timeToCheck = false;
             yield return new WaitForSeconds(pullUpdateTime);
             timeToCheck = true;
-            List<Transform> tmpNPCs = new List<Transform>();
             foreach (var item in CurrentNPCs.Where(f => f != null).ToList())
             {
                 if (item != null)
                 {
-                    tmpNPCs.Add(item);
                     if (Vector3.Distance(player.transform.position, item.position) > radiusOfSpawn)
                     {
                         DespawnAnimal(item);
@@ -303,7 +291,6 @@ namespace Animals
             isQueueActive = true;
             while (QueueOfMobs.Count != 0)
             {
-                int countOFObj = QueueOfMobs.Count;
                 List<AnimalController.EntityTypes> tmpMobs = new List<AnimalController.EntityTypes>(QueueOfMobs);
                 QueueOfMobs.Clear();
                 for (int i = 0; i < tmpMobs.Count; i++)
@@ -324,8 +311,6 @@ namespace Animals
         /// </summary>
         public GameObject findNPCFromAnimalSettings(AnimalController.EntityTypes type)
         {
-            GameObject go = null;
-
             foreach (var item in animalsSetttings.Where(f => f!=null))
             {
                 if (type.Equals(item.type))
@@ -333,7 +318,7 @@ namespace Animals
                     return item.animal;
                 }
             }
-            return go;
+            return null;
         }
 
         IEnumerator cr_Spawn(AnimalController.EntityTypes type)

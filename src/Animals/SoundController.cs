@@ -259,7 +259,6 @@ namespace Animals
             else
             {
                 SoundGroup vGroupSources = findNPCSoundsGroup(entityType);
-                AudioSource vFreeSource = getFreeSource();
 
                 if (vGroupSources != null && !looped)
                 {

@@ -111,8 +111,6 @@ namespace Animals
         /// </summary>
         public Vector3 findRandomPositionNearThePlayer()
         {
-            Vector3 vTargetPos = Vector3.zero;
-
             SquadLeader vPlayer = player.GetComponent<SquadLeader>();
             if (vPlayer)
             {
@@ -130,7 +128,7 @@ namespace Animals
                 }
             }
 
-            return vTargetPos;
+            return Vector3.zero;
         }
 
         public IEnumerator cr_CheckMembersDistance()
