@@ -283,9 +283,9 @@ namespace Animals
             // attacking becomes possible again 1.5 s after a hit.
             if (GetComponent<Player> ()) {
                 timeLeftCD = attackCD;
-                GUIController cs = MainController.instance.GetController<GUIController>();
-                if (cs != null) {
-                    cs.attackCD.StartCD(attackCD);
+                GUIController guiController = MainController.instance.GetController<GUIController>();
+                if (guiController != null) {
+                    guiController.attackCD.StartCD(attackCD);
                 }
             }
             yield return new WaitForSeconds (attackCD);

@@ -110,52 +110,52 @@ namespace Animals
                 GUIController guiController = MainController.instance.GetController<GUIController>();
                 if (guiController != null)
                 {
-                    ScreenStats panelSpeed = guiController.FindScreen<ScreenStats>() as ScreenStats;
-                    if (panelSpeed)
+                    ScreenStats screenStats = guiController.FindScreen<ScreenStats>() as ScreenStats;
+                    if (screenStats)
                     {
                         // A costValue of -1 means no further level can be bought. The panel then
                         // shows "maxed", disables the button and fills the slider.
                         if (costValue == -1)
                         {
-                            if (panelSpeed.upgradeHPCost != null)
+                            if (screenStats.upgradeHPCost != null)
                             {
-                                panelSpeed.upgradeHPCost.text = "maxed";
+                                screenStats.upgradeHPCost.text = "maxed";
                             }
 
-                            if (panelSpeed.upgradeHPButton != null)
+                            if (screenStats.upgradeHPButton != null)
                             {
-                                panelSpeed.upgradeHPButton.interactable = false;
+                                screenStats.upgradeHPButton.interactable = false;
                             }
 
-                            if (panelSpeed.upgradeHPSlider != null)
+                            if (screenStats.upgradeHPSlider != null)
                             {
-                                panelSpeed.upgradeHPSlider.value = 1f;
+                                screenStats.upgradeHPSlider.value = 1f;
                             }
 
-                            if (panelSpeed.currentHPValue != null)
+                            if (screenStats.currentHPValue != null)
                             {
-                                panelSpeed.currentHPValue.text = maxHP.ToString();
+                                screenStats.currentHPValue.text = maxHP.ToString();
                             }
                         }
                         else
                         {
-                            if (panelSpeed.upgradeHPCost != null)
+                            if (screenStats.upgradeHPCost != null)
                             {
-                                panelSpeed.upgradeHPCost.text = costValue.ToString();
+                                screenStats.upgradeHPCost.text = costValue.ToString();
                             }
-                            if (panelSpeed.upgradeHPSlider != null)
+                            if (screenStats.upgradeHPSlider != null)
                             {
                                 // The slider shows the fraction of levels bought. For example,
                                 // level 3 out of 5 entries shows 0.6.
-                                panelSpeed.upgradeHPSlider.value = ((float)currentLVL / valuePerLevel.Count);
+                                screenStats.upgradeHPSlider.value = ((float)currentLVL / valuePerLevel.Count);
                             }
-                            if (panelSpeed.currentHPValue != null)
+                            if (screenStats.currentHPValue != null)
                             {
-                                panelSpeed.currentHPValue.text = maxHP.ToString();
+                                screenStats.currentHPValue.text = maxHP.ToString();
                             }
-                            if (panelSpeed.currentHPValue != null)
+                            if (screenStats.currentHPValue != null)
                             {
-                                panelSpeed.currentHPValue.text = maxHP.ToString();
+                                screenStats.currentHPValue.text = maxHP.ToString();
                             }
                         }
                     }
@@ -336,20 +336,20 @@ namespace Animals
                         {
                             // The first live member is promoted to leader. It receives all the
                             // other followers and then loses its SquadMember component.
-                            SquadMember rndMember = thisSquadLeader.squadMembers.Find(x => x != null);            // найти того, кто будет новым лидером
-                            if (rndMember != null)                                                          // есть ли подчиненные (автосквад + семья + квест)
+                            SquadMember firstMember = thisSquadLeader.squadMembers.Find(x => x != null);          // найти того, кто будет новым лидером
+                            if (firstMember != null)                                                        // есть ли подчиненные (автосквад + семья + квест)
                             {
-                                SquadLeader newLeader = rndMember.gameObject.AddComponent<SquadLeader>();
+                                SquadLeader newLeader = firstMember.gameObject.AddComponent<SquadLeader>();
                                 // The old leader's list may still hold null entries; only the
                                 // promoted member is excluded.
                                 newLeader.squadMembers.AddRange(                            // новому лидеру передать всех последователей старого
-                                    thisSquadLeader.squadMembers.FindAll(x => x != rndMember));        // кроме себя
+                                    thisSquadLeader.squadMembers.FindAll(x => x != firstMember));      // кроме себя
                                 foreach (SquadMember s in newLeader.squadMembers)
                                 {
                                     s.squadLeader = newLeader;                              // назначить новому лидеру новых подчиненных
                                 }
                                 newLeader.GetComponent<NPC>().squadMember = null;           // новому лидеру удалить себя из состава своей группы
-                                Destroy(rndMember);                                         // удалить у нового лидера компонент squadmember
+                                Destroy(firstMember);                                       // удалить у нового лидера компонент squadmember
                             }
                             else
                             {

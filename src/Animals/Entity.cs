@@ -65,14 +65,14 @@ namespace Animals
             if ((GetComponent<PunchTarget>() == null) || ((GetComponent<PunchTarget>() != null) 
                 && !GetComponent<PunchTarget>().isPunched))
             {
-                Player isPlayer = GetComponent<Player>();
+                Player player = GetComponent<Player>();
                 SoundController sc = MainController.instance.GetController<SoundController>();
                 // lastPosition holds the last direction, not a position. The walking loop starts
                 // only when the player goes from standing to moving, so it is not restarted every
                 // frame.
-                if (lastPosition.Equals(Vector3.zero) && !dir.Equals(Vector3.zero) && isPlayer && sc != null)
+                if (lastPosition.Equals(Vector3.zero) && !dir.Equals(Vector3.zero) && player && sc != null)
                 {
-                    sc.PlayMonoSoundForNPC(isPlayer.animalType, SoundController.npsSoundType.walking, true);
+                    sc.PlayMonoSoundForNPC(player.animalType, SoundController.npsSoundType.walking, true);
                 }
 
                 moveIfPossible(dir);
@@ -107,11 +107,11 @@ namespace Animals
 
                 ResetAnimation();
 
-                Player isPlayer = GetComponent<Player>();
+                Player player = GetComponent<Player>();
                 SoundController sc = MainController.instance.GetController<SoundController>();
-                if (isPlayer && sc !=null)
+                if (player && sc !=null)
                 {
-                    sc.StopLoopedSound(isPlayer.animalType, SoundController.npsSoundType.walking);
+                    sc.StopLoopedSound(player.animalType, SoundController.npsSoundType.walking);
                 }
                 // Resetting this lets the next Move start the walking sound again.
                 lastPosition = Vector3.zero;

@@ -40,15 +40,15 @@ namespace Animals
                     _currentLvl = value;
                     if (GetComponent<Player>())
                     {
-                        var a = MainController.instance.GetController<GUIController>();
-                        if (a != null)
+                        var guiController = MainController.instance.GetController<GUIController>();
+                        if (guiController != null)
                         {
                             screenStats = MainController.instance.GetController<GUIController>().FindScreen<ScreenStats>() as ScreenStats;
 
                             screenGame = MainController.instance.GetController<GUIController>().FindScreen<ScreenGame>() as ScreenGame;
                         }
                         locController = MainController.instance.GetController<LocalizationController>();
-                        if (a != null)
+                        if (guiController != null)
                             if (locController && screenStats)
                             {
                                 screenStats.currentLevel.text = locController.currentTranslation[LocalizationKeyLevel] + ": " + (currentLvl + 1).ToString();
@@ -90,8 +90,8 @@ namespace Animals
                         _currentExp = value;
                         if (GetComponent<Player>() && MainController.instance.GetController<AnimalController>().currentPlayer.Equals(GetComponent<Player>()))
                         {
-                            var a = MainController.instance.GetController<GUIController>();
-                            if (a != null)
+                            var guiController = MainController.instance.GetController<GUIController>();
+                            if (guiController != null)
                             {
                                 screenStats = MainController.instance.GetController<GUIController>().FindScreen<ScreenStats>() as ScreenStats;
                                 if (screenStats && locController && locController.currentTranslation.ContainsKey(LocalizationKeyExp) && screenStats.expInfo != null && screenStats.expSliderBar != null)

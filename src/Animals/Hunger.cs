@@ -73,9 +73,9 @@ namespace Animals
             Debug.Log(0);
             if (GetComponent<Player>() &&MainController.instance.GetController<AnimalController>().currentPlayer.Equals(GetComponent<Player>()))
             {
-                var a = MainController.instance.GetController<GUIController>();
+                var guiController = MainController.instance.GetController<GUIController>();
                 Debug.Log(1);
-                if (a != null)
+                if (guiController != null)
                 {
                     Debug.Log(2);
                     ScreenStats screenStats =  MainController.instance.GetController<GUIController>().FindScreen<ScreenStats>() as ScreenStats;

@@ -204,7 +204,7 @@ namespace Animals
                     QueueOfMobs.Add(type);
                     if (!isQueueActive)
                     {
-                        StartCoroutine(cr_Quarry_of_Mobs());
+                        StartCoroutine(cr_Queue_of_Mobs());
                     }
 
                     break;
@@ -217,8 +217,8 @@ namespace Animals
                     {
                         if (item.collider.GetComponent<BiomeSetUp>())
                         {
-                            BiomeSetUp tmp = item.collider.GetComponent<BiomeSetUp>();
-                            currentAllowedTypesPerBiome.AddRange(tmp.allowedTypes);
+                            BiomeSetUp biome = item.collider.GetComponent<BiomeSetUp>();
+                            currentAllowedTypesPerBiome.AddRange(biome.allowedTypes);
                         }
 
                     }
@@ -238,7 +238,7 @@ namespace Animals
                         QueueOfMobs.Add(type);
                         if (!isQueueActive)
                         {
-                            StartCoroutine(cr_Quarry_of_Mobs());
+                            StartCoroutine(cr_Queue_of_Mobs());
                         }
                         break;
                     }
@@ -249,7 +249,7 @@ namespace Animals
                     QueueOfMobs.Add(type);
                     if (!isQueueActive)
                     {
-                        StartCoroutine(cr_Quarry_of_Mobs());
+                        StartCoroutine(cr_Queue_of_Mobs());
                     }
 
                     break;
@@ -286,7 +286,7 @@ namespace Animals
         /// spawning because Spawn may re-add a type to QueueOfMobs during the loop. isQueueActive
         /// keeps a second drain from starting.
         /// </summary>
-        IEnumerator cr_Quarry_of_Mobs()
+        IEnumerator cr_Queue_of_Mobs()
         {
             isQueueActive = true;
             while (QueueOfMobs.Count != 0)

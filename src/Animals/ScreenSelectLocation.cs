@@ -14,10 +14,10 @@ namespace Animals
         DataController data;
         private void OnEnable()
         {
-            AnimalButtonsUnlock();
+            LocationButtonsUnlock();
         }
 
-        void AnimalButtonsUnlock()
+        void LocationButtonsUnlock()
         {
             data = MainController.instance.GetController<DataController>();
             foreach (ButtonLocation button in locationButtons)

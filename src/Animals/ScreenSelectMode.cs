@@ -53,15 +53,15 @@ namespace Animals
         /// </summary>
         public Sprite FindSprite(DataController.location location,DataController.mode mode)
         {
-            foreach(var i in sprites)
+            foreach(var spriteInfo in sprites)
             {
-                if (mode.Equals(DataController.mode.MISSION) && i.location.Equals(location))
+                if (mode.Equals(DataController.mode.MISSION) && spriteInfo.location.Equals(location))
                 {
-                    return i.mode_mission_img;
+                    return spriteInfo.mode_mission_img;
                 }
-                else if (mode.Equals(DataController.mode.SURVIVLE) && i.location.Equals(location))
+                else if (mode.Equals(DataController.mode.SURVIVLE) && spriteInfo.location.Equals(location))
                 {
-                    return i.mode_survive_img;
+                    return spriteInfo.mode_survive_img;
                 }
             }
             return null;

@@ -89,17 +89,17 @@ namespace Animals
         {
             if (npc)
             {
-                SquadMember vNpc = npc.GetComponent<SquadMember>();
+                SquadMember vMember = npc.GetComponent<SquadMember>();
 
                 bool othersContains = false;
-                foreach (var vOtherPlayer in OtherLeaders.Where(f=>f!=null))
+                foreach (var vOtherLeader in OtherLeaders.Where(f=>f!=null))
                 {
-                    othersContains = vNpc != null && vOtherPlayer.squadMembers.Contains(vNpc);
+                    othersContains = vMember != null && vOtherLeader.squadMembers.Contains(vMember);
                     if (othersContains)
                         break;
                 }
 
-                return ((vNpc != null && squadMembers.Contains(vNpc)) || othersContains);
+                return ((vMember != null && squadMembers.Contains(vMember)) || othersContains);
             }
             return false;
         }
@@ -111,8 +111,8 @@ namespace Animals
         /// </summary>
         public Vector3 findRandomPositionNearThePlayer()
         {
-            SquadLeader vPlayer = player.GetComponent<SquadLeader>();
-            if (vPlayer)
+            SquadLeader vPlayerLeader = player.GetComponent<SquadLeader>();
+            if (vPlayerLeader)
             {
                 RaycastHit vHit = new RaycastHit();
                 for (int vTry = 0; vTry < 10 && vHit.point == Vector3.zero; vTry++)
@@ -150,13 +150,13 @@ namespace Animals
 
                             Vector3 vTargetPos = findRandomPositionNearThePlayer();
 
-                            SquadLeader vPlayer = player.GetComponent<SquadLeader>();
+                            SquadLeader vPlayerLeader = player.GetComponent<SquadLeader>();
                             NPC vMemberNPC = squadMember.GetComponent<NPC>();
-                            if (vPlayer && vMemberNPC)
+                            if (vPlayerLeader && vMemberNPC)
                             {
                                 // Only members of this leader or of OtherLeaders are moved, and a
                                 // zero position means no ground was found.
-                                if (vPlayer.isSquadContainsNPC(vMemberNPC) && vTargetPos != Vector3.zero)
+                                if (vPlayerLeader.isSquadContainsNPC(vMemberNPC) && vTargetPos != Vector3.zero)
                                 {
 
                                     squadMember.transform.position = vTargetPos;

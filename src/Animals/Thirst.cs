@@ -68,8 +68,8 @@ namespace Animals
         /// </summary>
         void UpdateDataOfUpgradeCost()
         {
-                var a = MainController.instance.GetController<GUIController>();
-                if (a != null)
+                var guiController = MainController.instance.GetController<GUIController>();
+                if (guiController != null)
                 {
                 ScreenStats screenStats = MainController.instance.GetController<GUIController>().FindScreen<ScreenStats>() as ScreenStats;
                     if (costValue == -1 && screenStats)
