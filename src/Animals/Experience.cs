@@ -43,9 +43,9 @@ namespace Animals
                         var guiController = MainController.instance.GetController<GUIController>();
                         if (guiController != null)
                         {
-                            screenStats = MainController.instance.GetController<GUIController>().FindScreen<ScreenStats>() as ScreenStats;
+                            screenStats = guiController.FindScreen<ScreenStats>() as ScreenStats;
 
-                            screenGame = MainController.instance.GetController<GUIController>().FindScreen<ScreenGame>() as ScreenGame;
+                            screenGame = guiController.FindScreen<ScreenGame>() as ScreenGame;
                         }
                         locController = MainController.instance.GetController<LocalizationController>();
                         if (guiController != null)
@@ -93,7 +93,7 @@ namespace Animals
                             var guiController = MainController.instance.GetController<GUIController>();
                             if (guiController != null)
                             {
-                                screenStats = MainController.instance.GetController<GUIController>().FindScreen<ScreenStats>() as ScreenStats;
+                                screenStats = guiController.FindScreen<ScreenStats>() as ScreenStats;
                                 if (screenStats && locController && locController.currentTranslation.ContainsKey(LocalizationKeyExp) && screenStats.expInfo != null && screenStats.expSliderBar != null)
                                 {
                                     screenStats.expInfo.text = locController.currentTranslation[LocalizationKeyExp] + ": " + currentExp.ToString() + "/" + ExpToReachLevel.ToString();

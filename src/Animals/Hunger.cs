@@ -78,7 +78,7 @@ namespace Animals
                 if (guiController != null)
                 {
                     Debug.Log(2);
-                    ScreenStats screenStats =  MainController.instance.GetController<GUIController>().FindScreen<ScreenStats>() as ScreenStats;
+                    ScreenStats screenStats =  guiController.FindScreen<ScreenStats>() as ScreenStats;
                     if (costValue==-1 && screenStats)
                     {
                         if (screenStats.upgradeHungerCost != null)

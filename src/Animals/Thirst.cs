@@ -71,7 +71,7 @@ namespace Animals
                 var guiController = MainController.instance.GetController<GUIController>();
                 if (guiController != null)
                 {
-                ScreenStats screenStats = MainController.instance.GetController<GUIController>().FindScreen<ScreenStats>() as ScreenStats;
+                ScreenStats screenStats = guiController.FindScreen<ScreenStats>() as ScreenStats;
                     if (costValue == -1 && screenStats)
                     {
                         if (screenStats.upgradeWaterCost != null)
